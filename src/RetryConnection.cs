@@ -1,0 +1,13 @@
+using UnityEngine;
+using Aptitude;
+using SFSLitJson;
+
+public class RetryConnection : MonoBehaviour {
+
+	void Start () {
+	
+	}
+	void Update () {
+	 
+	}
+}
