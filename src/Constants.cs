@@ -35,6 +35,7 @@ public class Constants {
     public static string YOUR_BET_ACCEPTED = "Your bet Accepted";
     public static string MAX_LIMIT_REACHED = "Maximum bet limit reached";
     public static string TRY_AGAIN = "TRY AGAIN";
+    public enum Section { TC = 2, POWER = 3 }
     
 }
 

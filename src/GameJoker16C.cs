@@ -189,6 +189,14 @@ public class GameJoker16C : MonoBehaviour,GameCentre
 		spinWheelCtrl1 = wheel.transform.Find("midWheel").gameObject;
 		spinScriptCS1 = spinWheelCtrl1.GetComponent(typeof(SpinWheelnew)) as SpinWheelnew;
 
+		PlaceValueChips();
+		InitWinDialogs();
+	}
+
+	/// <summary>
+	/// Puts a value chip on every row, column and card button. Game52C, which has none, overrides it.
+	/// </summary>
+	protected virtual void PlaceValueChips() {
 		// place valuechips on row buttons
 		for (int i = 0; i < rowButtonPanel.childCount; i++)
 		{
@@ -229,7 +237,9 @@ public class GameJoker16C : MonoBehaviour,GameCentre
 			go.GetComponent<Image>().enabled = false;
 			go.transform.GetChild(0).GetComponent<Text>().text = string.Empty;
 		}
+	}
 
+	void InitWinDialogs() {
 		winDialog = Instantiate(winDialogPrefab);
 		winDialog.GetComponent<WinDialog>().EnableDialog(false);
 		winDialog.transform.SetParent(betSlotInfoLayer.transform);

@@ -111,7 +111,7 @@ public class GroupButtonJJ : MonoBehaviour,IPointerEnterHandler,IPointerExitHand
         else if (eventData.button == PointerEventData.InputButton.Left)
         {
             ClickBtn();
-            Sound_Manager.AudioManager.Instance.PlayMusic(Sound_Manager.AudioManager.Music.GRP_BUTTON_JJ);
+            AudioManager.Instance.PlayMusic(AudioManager.Music.GRP_BUTTON_JJ);
         }
     }
 

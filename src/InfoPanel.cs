@@ -162,6 +162,7 @@ public class InfoPanel : MonoBehaviour
 		
 		gameObject.SetActive(true);
 		TabsActivate(false, true, false, false, false);
+		PreparePayslip();
 	}
 	
 	public void OnReportPressed()
@@ -708,7 +709,7 @@ public class InfoPanel : MonoBehaviour
 		rulesBtn.GetComponent<Image>().sprite = normalSprite;
 		historyBtn.GetComponent<Image>().sprite = normalSprite;
 		resultBtn.GetComponent<Image>().sprite = pressedSprite;
-		
+		StartCoroutine(loadResult(new WWW(phpUrl)));
 	}
 
 	public void OnInfoPressed()

@@ -601,7 +601,7 @@ public class UIManager : MonoBehaviour
 
 	public bool GameActive;
 
-    AsyncOperation sceneLoadAsync;
+    AsyncOperation sceneLoadAsync { get { return AssetLoader.Instance.sceneLoad; } }
     void Update()
     {
         if(Input.GetKey(KeyCode.C) && Input.GetKey(KeyCode.L))

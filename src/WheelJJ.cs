@@ -1,9 +1,7 @@
 using UnityEngine;
 
-using DG.Tweening;
 using UnityEngine.UI;
 using Aptitude;
-using Sound_Manager;
 
 public class WheelJJ : MonoBehaviour
 {

@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using SimpleDoubleTap;
-using DG.Tweening;
 
 /// <summary>
 /// Shows the winning card's frame, suit and value highlights on a bet spot.

@@ -237,23 +237,7 @@ namespace Aptitude
                 if (lag > 5)
                 {
                     Debug.Log("Lag greater than 5 secs");
-                    RemoveListener();
-                    ClearHistory();
-                    Clear();
-                    StopGame();
-                    // Coroutines are stopped after StopGame, so the countdown and any pending
-                    // result wait end together.
-                    StopAllCoroutines();
-                    Reset();
-                    SFSConnect.Instance.CancelInvoke();
-                    UIManager.Instance.lobby.GetComponent<LobbyCS>().showBanner = true;
-                    UIManager.Instance.EnableHeader(false);
-                    UIManager.Instance.RestLoginAndLobby(true, false);
-                    UIManager.Instance.frontPanel.SetActive(true);
-                    UIManager.Instance.retryConPanel.SetActive(true);
-                    UIManager.Instance.alertDialog.GetComponent<AlertDialog>().SetText("Unable to connect server...");
-                    UIManager.Instance.alertDialog.GetComponent<AlertDialog>().ButtonEnable(true);
-                    UIManager.Instance.alertDialog.SetActive(true);
+                    ConnectionLost();
                 }
                 else
                 {
@@ -264,6 +248,31 @@ namespace Aptitude
                 // Set even after a disconnect, so later pings in the same round do nothing.
                 lagProcessed = true;
             }
+        }
+
+        /// <summary>
+        /// Ends a dead connection (server "stop", lag over 5 s, connection lost): the game is torn
+        /// down and the player goes back to the login panel with the retry panel and the alert.
+        /// </summary>
+        public void ConnectionLost()
+        {
+            RemoveListener();
+            ClearHistory();
+            Clear();
+            StopGame();
+            // Coroutines are stopped after StopGame, so the countdown and any pending
+            // result wait end together.
+            StopAllCoroutines();
+            Reset();
+            SFSConnect.Instance.CancelInvoke();
+            UIManager.Instance.lobby.GetComponent<LobbyCS>().showBanner = true;
+            UIManager.Instance.EnableHeader(false);
+            UIManager.Instance.RestLoginAndLobby(true, false);
+            UIManager.Instance.frontPanel.SetActive(true);
+            UIManager.Instance.retryConPanel.SetActive(true);
+            UIManager.Instance.alertDialog.GetComponent<AlertDialog>().SetText("Unable to connect server...");
+            UIManager.Instance.alertDialog.GetComponent<AlertDialog>().ButtonEnable(true);
+            UIManager.Instance.alertDialog.SetActive(true);
         }
 
         int gameTime = 0;
@@ -839,21 +848,7 @@ namespace Aptitude
                     case "stop":
                         {
                             Debug.Log("Game Stopped");
-                            RemoveListener();
-                            ClearHistory();
-                            Clear();
-                            StopGame();
-                            StopAllCoroutines();
-                            Reset();
-                            SFSConnect.Instance.CancelInvoke();
-                            UIManager.Instance.lobby.GetComponent<LobbyCS>().showBanner = true;
-                            UIManager.Instance.EnableHeader(false);
-                            UIManager.Instance.RestLoginAndLobby(true, false);
-                            UIManager.Instance.frontPanel.SetActive(true);
-                            UIManager.Instance.retryConPanel.SetActive(true);
-                            UIManager.Instance.alertDialog.GetComponent<AlertDialog>().SetText("Unable to connect server...");
-                            UIManager.Instance.alertDialog.GetComponent<AlertDialog>().ButtonEnable(true);
-                            UIManager.Instance.alertDialog.SetActive(true);
+                            ConnectionLost();
                             break;
                         }
                     case "bonus":
@@ -982,9 +977,9 @@ namespace Aptitude
                                         tripleBetLimit = dt.GetInt("triple_bet_limit");
 
                                         UIManager.Instance.UpdatePowerModeOnRest(powerSpinMode, powerSpinValue);
-                                        // wipeOnlyResult false clears the board as well as the
-                                        // result display.
-                                        gameMan.clrAction(wipeOnlyResult: false);
+                                        // dontChangeBg false also resets each seat's label and
+                                        // background.
+                                        gameMan.clrAction(false);
                                         roomId = dt.GetInt("spin_no");
                                         tempRoomId = roomId.ToString();
                                         UIManager.Instance.UpdateRoomID(tempRoomId);
@@ -1106,7 +1101,7 @@ namespace Aptitude
                                         tripleBetLimit = dt.GetInt("triple_bet_limit");
                                         UIManager.Instance.UpdatePowerModeOnRest(powerSpinMode, powerSpinValue);
 
-                                        gameMan.clrAction(wipeOnlyResult: false);
+                                        gameMan.clrAction(false);
                                         betSpinPrices = dt.GetSFSArray("prize_chips");
 
                                         if (betSpinPrices != null && betSpinPrices.Count > 0)
@@ -1290,7 +1285,7 @@ namespace Aptitude
                                         Debug.Log("reset powerSpinValue: " + powerSpinValue);
 
                                         UIManager.Instance.UpdatePowerModeOnRest(powerSpinMode, powerSpinValue);
-                                        gameMan.clrAction(wipeOnlyResult: false);
+                                        gameMan.clrAction(false);
                                         betSpinPrices = dt.GetSFSArray("prize_chips");
                                         if (betSpinPrices != null && betSpinPrices.Count > 0)
                                         {
@@ -1636,7 +1631,7 @@ namespace Aptitude
                     tripleBetLimit = dt.GetInt("triple_bet_limit");
 
                     UIManager.Instance.UpdatePowerModeOnRest(powerSpinMode, powerSpinValue);
-                    gameMan.clrAction(wipeOnlyResult: false);
+                    gameMan.clrAction(false);
                     roomId = dt.GetInt("spin_no");
                     tempRoomId = roomId.ToString();
                     UIManager.Instance.UpdateRoomID(tempRoomId);
@@ -1749,7 +1744,7 @@ namespace Aptitude
                     tripleBetLimit = dt.GetInt("triple_bet_limit");
                     UIManager.Instance.UpdatePowerModeOnRest(powerSpinMode, powerSpinValue);
 
-                    gameMan.clrAction(wipeOnlyResult: false);
+                    gameMan.clrAction(false);
                     betSpinPrices = dt.GetSFSArray("prize_chips");
 
                     if (betSpinPrices != null && betSpinPrices.Count > 0)
@@ -1809,7 +1804,7 @@ namespace Aptitude
                     tripleBetLimit = dt.GetInt("triple_bet_limit");
                     UIManager.Instance.UpdatePowerModeOnRest(powerSpinMode, powerSpinValue);
 
-                    gameMan.clrAction(wipeOnlyResult: false);
+                    gameMan.clrAction(false);
                     betSpinPrices = dt.GetSFSArray("prize_chips");
                     if (betSpinPrices != null && betSpinPrices.Count > 0)
                     {
@@ -1867,7 +1862,7 @@ namespace Aptitude
                     tripleBetLimit = dt.GetInt("triple_bet_limit");
                     UIManager.Instance.UpdatePowerModeOnRest(powerSpinMode, powerSpinValue);
 
-                    gameMan.clrAction(wipeOnlyResult: false);
+                    gameMan.clrAction(false);
                     betSpinPrices = dt.GetSFSArray("prize_chips");
                     if (betSpinPrices != null && betSpinPrices.Count > 0)
                     {
@@ -1928,7 +1923,7 @@ namespace Aptitude
                     Debug.Log("reset powerSpinValue: " + powerSpinValue);
 
                     UIManager.Instance.UpdatePowerModeOnRest(powerSpinMode, powerSpinValue);
-                    gameMan.clrAction(wipeOnlyResult: false);
+                    gameMan.clrAction(false);
                     betSpinPrices = dt.GetSFSArray("prize_chips");
                     if (betSpinPrices != null && betSpinPrices.Count > 0)
                     {
@@ -5111,7 +5106,7 @@ namespace Aptitude
 
                 case UIManager.GameType.GameS2W:
                     UIManager.Instance.GetResultTxt().gameObject.SetActive(false);
-                    UIManager.Instance.wheel.GetComponent<WheelSTW>().powerSpinImg.SetActive(false);
+                    UIManager.Instance.wheel.GetComponent<WheelSTW>().powerSpinImg.gameObject.SetActive(false);
                     UIManager.Instance.GetResultTxt().text = number;
                     StartCoroutine(Res(number, totalWin));
                     break;
