@@ -8,7 +8,7 @@ namespace Player
 {
     public static class Program
     {
-        const string Usage = "usage: Player [--sfs-host H] [--sfs-port P] [--prefs FILE] [--log FILE|-] [--fps N]\n" +
+        const string Usage = "usage: Player [--sfs-host H] [--sfs-port P] [--prefs FILE] [--log FILE|-] [--http-proxy URL] [--fps N]\n" +
             "commands (one a line on standard input): click <path> | rclick <path> | hover <path> | type <path> <text> |\n" +
             "  key <KeyCode>[+<KeyCode>...] | wait <seconds> | show | quit   (<path>: an active object's name or a/b path; quote names with spaces)";
 
@@ -24,6 +24,7 @@ namespace Player
                     case "--sfs-port": settings.SfsPort = int.Parse(value, CultureInfo.InvariantCulture); i++; break;
                     case "--prefs": settings.PrefsPath = value; i++; break;
                     case "--log": settings.LogPath = value == "-" ? null : value; i++; break;
+                    case "--http-proxy": settings.HttpProxy = value; i++; break;
                     case "--fps": settings.FrameRate = int.Parse(value, CultureInfo.InvariantCulture); i++; break;
                     case "--help":
                     case "-h":

@@ -25,6 +25,8 @@ namespace Player
         /// <summary>Debug.Log goes here: null = standard error, "" = nowhere, else this file.</summary>
         public string LogPath;
         public int FrameRate = 30;
+        /// <summary>Proxy for the game's HTTP requests (e.g. the server stand-in); null keeps the default (http_proxy).</summary>
+        public string HttpProxy;
     }
 
     /// <summary>
@@ -54,6 +56,7 @@ namespace Player
             Engine.Reset();
             ReadProjectSettings();
             PlayerPrefs.FilePath = settings.PrefsPath;
+            if (settings.HttpProxy != null) System.Net.Http.HttpClient.DefaultProxy = new System.Net.WebProxy(settings.HttpProxy);
             if (settings.LogPath == null)
                 Debug.Sink = Console.Error;
             else if (settings.LogPath == "")
@@ -307,6 +310,8 @@ namespace Player
 
         static void Describe(GameObject go, string path, StringBuilder sb)
         {
+            var system = EventSystem.current;
+            string focus = system != null && system.currentSelectedGameObject == go ? " (focused)" : "";
             var button = go.GetComponent<Button>();
             if (button != null)
             {
@@ -314,7 +319,7 @@ namespace Player
                 if (!button.interactable) sb.Append("(off)");
                 var label = Label(go);
                 if (label != "") sb.Append(" \"").Append(label).Append('"');
-                sb.Append('\n');
+                sb.Append(focus).Append('\n');
                 return;
             }
             var toggle = go.GetComponent<Toggle>();
@@ -329,7 +334,7 @@ namespace Player
             }
             var field = go.GetComponent<InputField>();
             if (field != null)
-                sb.Append(path).Append("  input \"").Append(field.text).Append("\"\n");
+                sb.Append(path).Append("  input \"").Append(field.text).Append('"').Append(focus).Append('\n');
             var slider = go.GetComponent<Slider>();
             if (slider != null)
                 sb.Append(path).Append("  slider ").Append(slider.value.ToString("0.00", CultureInfo.InvariantCulture)).Append('\n');

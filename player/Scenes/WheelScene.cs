@@ -19,7 +19,13 @@ namespace Player
             // first, so that EventSystem.current is there when the login panel selects its field
             Node("EventSystem").AddComponent<EventSystem>();
 
-            // "Main Camera" carries the network and game controllers (found by name in code).
+            var canvasGo = Node("Canvas");
+            canvasGo.AddComponent<Canvas>();
+            var gm = canvasGo.AddComponent<GameManager>();
+            var ui = canvasGo.AddComponent<UIManager>();
+
+            // "Main Camera" carries the network and game controllers (found by name in code). It comes
+            // after the Canvas, so that on teardown the lobby still finds the connection when it unsubscribes.
             var camera = Node("Main Camera");
             var gc = camera.AddComponent<GameController>();
             var sfs = camera.AddComponent<SFSConnect>();
@@ -27,11 +33,6 @@ namespace Player
             sfs.port = settings.SfsPort;
             sfs.zone = "Casino";
             var lc = camera.AddComponent<LoginController>();
-
-            var canvasGo = Node("Canvas");
-            canvasGo.AddComponent<Canvas>();
-            var gm = canvasGo.AddComponent<GameManager>();
-            var ui = canvasGo.AddComponent<UIManager>();
 
             ui.frontPanel = Panel("FrontPanel", canvasGo);
 
@@ -51,6 +52,7 @@ namespace Player
             Button("SignUpButton", loginGo, login.OnSignUp, "SIGN UP");
             login.loader = Node("Loader", loginGo, false);
             login.loader.AddComponent<Animator>();
+            Label("Text", login.loader, "Logging in...");
             login.clsBtnHolderBg = Picture("ClsBtnHolderBg", loginGo);
 
             ui.signupPanel = SignupPanel(canvasGo, gm);
@@ -95,7 +97,6 @@ namespace Player
             ui.alertDialog = LoaderScene.Alert(canvasGo, false).gameObject;
             gc.alertBox = ui.alertDialog;
             gc.alertMsgTxt = ui.alertDialog.GetComponent<AlertDialog>().msgTxt;
-
 
             ui.winParticlePrefab = Node("WinParticle", null, false);
             ui.winParticlePrefab.AddComponent<ParticleSystem>();

@@ -1,0 +1,113 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Threading;
+using GameServer;
+using Player;
+using Xunit;
+
+// The engine stand-in is one world per process: tests run one after another.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tests
+{
+    /// <summary>The start and the server stand-in, as a user runs them: typed lines in, the screen out.</summary>
+    public sealed class World : IDisposable
+    {
+        public const int RoundSeconds = 30;
+        static readonly string dir = Directory.CreateTempSubdirectory("casino-tests").FullName;
+        static Server server, otherVersion;
+        static int users;
+
+        /// <summary>A second server whose published version differs from the client's.</summary>
+        public static Server OtherVersion()
+        {
+            return otherVersion = otherVersion ?? GameServer.Server.Start(new ServerSettings { SfsPort = 0, HttpPort = 0, Version = "9.9", AccountsFile = Path.Combine(dir, "accounts.csv") });
+        }
+
+        public static Server Server()
+        {
+            if (server == null)
+            {
+                var accounts = new StringBuilder("name,password,balance,games\n");
+                for (int i = 1; i <= 200; i++) accounts.Append("u" + i + ",pw" + i + ",100000,TC1;DC1;STW1;JJ1;SC1;FC1;RT1\n");
+                accounts.Append("poor,pw,5,TC1;RT1\nlimited,pw,1000,TC1;DC1;STW1\n");
+                File.WriteAllText(Path.Combine(dir, "accounts.csv"), accounts.ToString());
+                server = GameServer.Server.Start(new ServerSettings { SfsPort = 0, HttpPort = 0, RoundSeconds = RoundSeconds, AccountsFile = Path.Combine(dir, "accounts.csv") });
+            }
+            return server;
+        }
+
+        public readonly Shell Shell;
+        public readonly string User, Password;
+
+        /// <summary>A fresh world on the Loader scene; each one logs in as a user of its own unless told.</summary>
+        public World(string prefs = null, Server on = null, string user = null)
+        {
+            on = on ?? Server();
+            int n = Interlocked.Increment(ref users);
+            User = user ?? "u" + n;
+            Password = user == null ? "pw" + n : "pw";
+            Shell = new Shell(new PlayerSettings
+            {
+                SfsPort = on.SfsPort,
+                HttpProxy = "http://127.0.0.1:" + on.HttpPort,
+                PrefsPath = prefs ?? Path.Combine(dir, "prefs" + n + ".json"),
+                LogPath = "",
+            });
+            Shell.Start();
+        }
+
+        public static string PrefsFile(string name) { return Path.Combine(dir, name); }
+
+        public string Do(params string[] lines)
+        {
+            return string.Join("\n", lines.Select(l => Shell.Execute(l)).Where(o => o.Length > 0));
+        }
+
+        public string Screen() { return Shell.Screen(); }
+
+        /// <summary>Runs frames until the condition holds; fails the test after the timeout.</summary>
+        public void Until(Func<bool> condition, float seconds = 15, string what = null)
+        {
+            var clock = Stopwatch.StartNew();
+            while (!condition())
+            {
+                if (clock.Elapsed.TotalSeconds > seconds)
+                    throw new Xunit.Sdk.XunitException("timed out waiting for " + (what ?? "a condition") + "\n" + Screen());
+                Shell.Run(0.1f);
+            }
+        }
+
+        public void UntilShown(string text, float seconds = 15) { Until(() => Screen().Contains(text), seconds, text); }
+
+        public World Boot()
+        {
+            UntilShown("Canvas/Login/LoginButton", 30);
+            return this;
+        }
+
+        public World Login()
+        {
+            Boot();
+            Do("type Username " + User, "type Password " + Password, "click LoginButton");
+            UntilShown("Canvas/Lobby/Games/", 15);
+            return this;
+        }
+
+        /// <summary>Opens a game from the lobby and waits for the server's init.</summary>
+        public World Open(string room)
+        {
+            Login();
+            Do("click Canvas/Lobby/Games/" + room);
+            Until(() => Screen().Contains("Canvas/Header/GameHeader/GameID  \""), 20, "game " + room);
+            return this;
+        }
+
+        public static Aptitude.GameController GC { get { return Aptitude.GameController.Instance; } }
+
+        public void Dispose() { Shell.Dispose(); }
+    }
+}
