@@ -133,6 +133,7 @@ namespace Player
                         var go = Find(words[1]);
                         if (go == null) return NotFound(words[1]);
                         Engine.Click(go, cmd == "click" ? PointerEventData.InputButton.Left : PointerEventData.InputButton.Right);
+                        Step(); // a user's next input comes at a later frame
                         return "";
                     }
                     case "hover":
@@ -141,6 +142,7 @@ namespace Player
                         var go = Find(words[1]);
                         if (go == null) return NotFound(words[1]);
                         Engine.Hover(go);
+                        Step();
                         return "";
                     }
                     case "type":

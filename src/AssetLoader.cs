@@ -26,6 +26,8 @@ public class AssetLoader : MonoBehaviour
 
     Dictionary<string, byte[]> bundles = new Dictionary<string, byte[]>();
 
+    string loadedScene;
+
     void Awake()
     {
         Instance = this;
@@ -53,13 +55,13 @@ public class AssetLoader : MonoBehaviour
             yield break;
         }
 
-        // A copy left from an earlier visit only holds its empty Canvas (the game was moved out
-        // of it and destroyed); it goes first, so the lookup below finds the new copy.
-        Scene scene = SceneManager.GetSceneByName(sceneName);
-        if (scene.isLoaded)
+        // The previous game's scene only holds its empty Canvas by now; it goes first, so the
+        // lookups by scene name, here and in UIManager, find the new one.
+        if (loadedScene != null)
         {
-            yield return SceneManager.UnloadSceneAsync(scene);
+            UIManager.Instance.UnloadGameScene(loadedScene);
         }
+        loadedScene = sceneName;
 
         sceneLoad = SceneManager.LoadSceneAsync(sceneName, LoadSceneMode.Additive);
         yield return sceneLoad;

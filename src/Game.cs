@@ -533,10 +533,8 @@ public class Game : MonoBehaviour, GameCentre
         }
         ins.transform.GetChild(0).GetComponent<Text>().text = i.ToString();
         ins.transform.GetChild(0).GetComponent<Outline>().enabled = false;
-        // The triple slot names run "000" to "099" inside each tab, matching only the last two
-        // digits plus a leading zero, so a draw like "407" relies on how the tab's seats are named
-        // by UISetup.
-        ins.name = i.ToString("D3");
+        // The triple slot names carry the tab's hundreds, "400" to "499" in tab 4.
+        ins.name = (t * 100 + i).ToString("D3");
       }
     }
   }

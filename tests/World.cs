@@ -2,10 +2,12 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using GameServer;
 using Player;
+using UnityEngine;
 using Xunit;
 
 // The engine stand-in is one world per process: tests run one after another.
@@ -16,7 +18,7 @@ namespace Tests
     /// <summary>The start and the server stand-in, as a user runs them: typed lines in, the screen out.</summary>
     public sealed class World : IDisposable
     {
-        public const int RoundSeconds = 30;
+        public const int RoundSeconds = 40;
         static readonly string dir = Directory.CreateTempSubdirectory("casino-tests").FullName;
         static Server server, otherVersion;
         static int users;
@@ -33,7 +35,7 @@ namespace Tests
             {
                 var accounts = new StringBuilder("name,password,balance,games\n");
                 for (int i = 1; i <= 200; i++) accounts.Append("u" + i + ",pw" + i + ",100000,TC1;DC1;STW1;JJ1;SC1;FC1;RT1\n");
-                accounts.Append("poor,pw,5,TC1;RT1\nlimited,pw,1000,TC1;DC1;STW1\n");
+                accounts.Append("poor,pw,5,TC1;DC1;STW1;JJ1;SC1;FC1;RT1\nlimited,pw,1000,TC1;DC1;STW1\nplayer,pw,100000,TC1\n");
                 File.WriteAllText(Path.Combine(dir, "accounts.csv"), accounts.ToString());
                 server = GameServer.Server.Start(new ServerSettings { SfsPort = 0, HttpPort = 0, RoundSeconds = RoundSeconds, AccountsFile = Path.Combine(dir, "accounts.csv") });
             }
@@ -107,6 +109,33 @@ namespace Tests
         }
 
         public static Aptitude.GameController GC { get { return Aptitude.GameController.Instance; } }
+
+        static T Private<T>(string field)
+        {
+            return (T)typeof(Aptitude.GameController).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(GC);
+        }
+
+        /// <summary>Seconds left on the game's countdown.</summary>
+        public static int TimeLeft { get { return Private<int>("gameTime"); } }
+
+        /// <summary>Waits until betting is open with at least that many seconds to go.</summary>
+        public World BettingOpen(int seconds = 12)
+        {
+            Until(() => Private<bool>("playstatus") && TimeLeft >= seconds, RoundSeconds + 25, "betting to open");
+            return this;
+        }
+
+        /// <summary>The round's id as the header shows it.</summary>
+        public static string GameId { get { return GameObject.Find("Canvas/Header/GameHeader/GameID").GetComponent<UnityEngine.UI.Text>().text; } }
+
+        /// <summary>Waits for the round's draw, then until its result has been shown and the board cleared.</summary>
+        public World UntilNextRound()
+        {
+            string round = GameId;
+            Until(() => GameId != round, RoundSeconds + 5, "the draw");
+            Until(() => Private<bool>("playstatus") && TimeLeft <= RoundSeconds - 20, RoundSeconds, "the next round");
+            return this;
+        }
 
         public void Dispose() { Shell.Dispose(); }
     }
