@@ -480,6 +480,7 @@ public class InfoPanel : MonoBehaviour
 		{
 			case UIManager.GameType.TC1:
 				gameHistoryloadingPanel.SetActive(true);
+				gameObject.SetActive(true);
 				string message = BASE_URL+"playerGamesNew.php?username=" +GameController.Instance.userName+ "&game=TC1&fromDate=" + finalDate + "&toDate=" + finalDate1+ "&offset="+currentOffset;
 				Debug.Log(message);
 				WWW phpUrl = new WWW(message);

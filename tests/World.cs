@@ -57,7 +57,7 @@ namespace Tests
                 SfsPort = on.SfsPort,
                 HttpProxy = "http://127.0.0.1:" + on.HttpPort,
                 PrefsPath = prefs ?? Path.Combine(dir, "prefs" + n + ".json"),
-                LogPath = "",
+                LogPath = Path.Combine(dir, "log" + n + ".txt"),
             });
             Shell.Start();
         }
@@ -78,9 +78,17 @@ namespace Tests
             while (!condition())
             {
                 if (clock.Elapsed.TotalSeconds > seconds)
-                    throw new Xunit.Sdk.XunitException("timed out waiting for " + (what ?? "a condition") + "\n" + Screen());
+                    throw new Xunit.Sdk.XunitException("timed out waiting for " + (what ?? "a condition") + "\n" + Screen() + "\n" + Errors());
                 Shell.Run(0.1f);
             }
+        }
+
+        /// <summary>The exceptions the game logged (Unity keeps going after them).</summary>
+        public string Errors()
+        {
+            UnityEngine.Debug.Sink.Flush();
+            var log = File.ReadAllLines(Shell.Settings.LogPath);
+            return string.Join("\n", log.Select((l, i) => l.Contains("Exception:") ? string.Join("\n", log.Skip(i).Take(3)) : null).Where(l => l != null).Take(5));
         }
 
         public void UntilShown(string text, float seconds = 15) { Until(() => Screen().Contains(text), seconds, text); }

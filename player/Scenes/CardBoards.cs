@@ -1,7 +1,6 @@
 // Shared pieces of the four game scenes of helper F2 (Jeeto Joker, 16 Cards, 52 Cards, roulette):
 // the card-table board the three card games have in common, the chip row, and the prefabs.
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;

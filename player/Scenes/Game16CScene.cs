@@ -16,7 +16,6 @@ namespace Player
                 FlatHistory = true, WheelType = typeof(WheelJJ), InnerJJ = true,
             });
             Wire(b.Root.AddComponent<GameJoker16C>(), b);
-            b.Root.GetComponent<GameJoker16C>().CardValueI = b.Values;
             Fill(b.Canvas);
         }
 
@@ -42,6 +41,7 @@ namespace Player
             g.scoreCadAnim = b.ScoreCardAnim;
             g.gamePlayHis = b.History;
             g.CardSuiteI = b.Suits;
+            g.CardValueI = b.Values;       // value sprites (none for 52C, whose own CardValueI holds the labels)
             g.playWinWI = b.PlayWin;
             g.Balance = b.Balance;
             g.instructionPanel = b.Instruction;

@@ -35,7 +35,7 @@ namespace Player
                 var cell = Node(" (" + n + ")", n == 0 || n == 37 ? zero : n <= 12 ? left : n <= 24 ? mid : right);
                 cell.AddComponent<Image>();
                 var number = SceneKit.Button(n.ToString(), cell, null, n == 37 ? "00" : n.ToString());
-                number.gameObject.AddComponent<BetButton>().red = g.redButtonID.Contains(n.ToString());
+                number.gameObject.AddComponent<BetButton>();
                 Picture("Highlight", cell);
                 g.BetButtons[n] = number;
             }
