@@ -135,7 +135,7 @@ namespace Player
 
         static void FillField(MonoBehaviour owner, FieldInfo f, GameObject holder)
         {
-            if (f.IsDefined(typeof(HideInInspector)) || f.IsNotSerialized || f.IsInitOnly) return;
+            if (f.IsDefined(typeof(HideInInspector)) || f.IsDefined(typeof(NonSerializedAttribute)) || f.IsInitOnly) return;
             if (!f.IsPublic && !f.IsDefined(typeof(SerializeField))) return;
             if (!ReferenceEquals(f.GetValue(owner), null)) return;
             var t = f.FieldType;

@@ -104,6 +104,7 @@ namespace Tests
             Boot();
             Do("type Username " + User, "type Password " + Password, "click LoginButton");
             UntilShown("Canvas/Lobby/Games/", 15);
+            Shell.Run(0.2f); // the lobby's Start, which hides the games not assigned, runs at the next frame
             return this;
         }
 
