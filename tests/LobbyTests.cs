@@ -167,6 +167,21 @@ namespace Tests
         }
 
         [Fact]
+        public void TheServersStopInAGameBringsBackTheLoginWithTheAlert()
+        {
+            using var w = new World();
+            w.Open("TC1");
+            // the same account logging in elsewhere: the server stops this session
+            var other = new Sfs2X.SmartFox();
+            other.AddEventListener(Sfs2X.Core.SFSEvent.CONNECTION, e => other.Send(new Sfs2X.Requests.LoginRequest(w.User, w.Password, "Casino")));
+            other.Connect("127.0.0.1", World.Server().SfsPort);
+            w.Until(() => { other.ProcessEvents(); return w.Screen().Contains("Unable to connect server..."); }, 15, "the stop");
+            other.Disconnect();
+            Assert.Contains("== Login", w.Screen());
+            Assert.Contains("== RetryPanel", w.Screen());
+        }
+
+        [Fact]
         public void LostConnectionBringsBackTheLoginWithTheAlert()
         {
             World.Server();

@@ -253,6 +253,13 @@ namespace GameServer
                 if (acc == null) { Send(s, 0, 1, Error(2, "Unknown user name")); return; }
                 if (acc.Password != pass) { Send(s, 0, 1, Error(3, "Wrong password")); return; }
             }
+            // One session an account: an earlier one is stopped (the client's "stop": back to its login).
+            foreach (var old in sessions.Where(x => x != s && x.Account == acc).ToList())
+            {
+                SendExtension(old, "stop", new SFSObject());
+                old.Account = null;
+                old.Room = null;
+            }
             s.Account = acc;
             s.UserId = ++nextUserId;
             s.Room = null;
