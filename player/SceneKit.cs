@@ -48,6 +48,16 @@ namespace Player
             return b;
         }
 
+        /// <summary>An inactive image stretched over its whole parent: shown, it takes the clicks meant for what lies beneath.</summary>
+        public static Image Blocker(string name, GameObject parent)
+        {
+            var image = Picture(name, parent);
+            image.rectTransform.anchorMin = Vector2.zero;
+            image.rectTransform.anchorMax = Vector2.one;
+            image.gameObject.SetActive(false);
+            return image;
+        }
+
         public static InputField Field(string name, GameObject parent)
         {
             var go = Node(name, parent);

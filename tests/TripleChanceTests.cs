@@ -70,6 +70,16 @@ namespace Tests
         }
 
         [Fact]
+        public void ClosedBettingBlocksTheBoardUndoIncluded()
+        {
+            using var w = Tc1();
+            w.BettingOpen().Do("click Chip10", "click 47");
+            w.UntilShown(Constants.NO_MORE_BETS, World.RoundSeconds);
+            w.Do("rclick 47", "click 48");
+            Assert.Equal(new[] { "47" }, World.GC.seatBetDict.Keys);
+        }
+
+        [Fact]
         public void ClearReturnsEveryStakeAndDoubleDoublesThem()
         {
             using var w = Tc1();

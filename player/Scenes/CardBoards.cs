@@ -190,10 +190,8 @@ namespace Player
             b.Version = Label("VersionTxt", texts);
             b.PlayWin = Picture("PlayWin", root);
 
-            b.Blocker = Picture("ButtonBlocker", root);
-            b.Blocker.gameObject.SetActive(false);
-            b.Blocker2 = Picture("ButtonBlocker2", root);
-            b.Blocker2.gameObject.SetActive(false);
+            b.Blocker = Blocker("ButtonBlocker", root);
+            b.Blocker2 = Blocker("ButtonBlocker2", root);
 
             b.StartAnimPanel = Node("StartAnimPanel", root, false);
             b.StartAnimPanel.AddComponent<Animator>();

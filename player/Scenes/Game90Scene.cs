@@ -100,10 +100,8 @@ namespace Player
             g.highSparkle = Animated("HighSparkle", game);
             g.starAnimPanel = Animated("StartAnimPanel", game, false).gameObject;
 
-            g.ButtonBlocker = Picture("ButtonBlocker", game);
-            g.ButtonBlocker.gameObject.SetActive(false);
-            g.ButtonBlocker2 = Picture("ButtonBlocker2", game);
-            g.ButtonBlocker2.gameObject.SetActive(false);
+            g.ButtonBlocker = Blocker("ButtonBlocker", game);
+            g.ButtonBlocker2 = Blocker("ButtonBlocker2", game);
 
             // Popups and dialogs.
             g.betSlotInfoLayer = Node("BetSlotInfoLayer", game);

@@ -114,8 +114,7 @@ namespace Player
                 return slot.transform;
             }).ToArray();
 
-            g.ButtonBlocker = Picture("ButtonBlocker", root);
-            g.ButtonBlocker.gameObject.SetActive(false);
+            g.ButtonBlocker = Blocker("ButtonBlocker", root);
             g.instructionPanel = CardBoards.Instruction(root).gameObject;
             g.starAnimPanel = Node("StartAnimPanel", root, false);
             g.starAnimPanel.AddComponent<Animator>();

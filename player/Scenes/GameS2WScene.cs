@@ -109,10 +109,8 @@ namespace Player
             g.instructionPanel.BG = instruction.AddComponent<Image>();
             g.instructionPanel.Txt = Label("Txt", instruction);
 
-            g.ButtonBlocker = Picture("ButtonBlocker", game);
-            g.ButtonBlocker.gameObject.SetActive(false);
-            g.ButtonBlocker2 = Picture("ButtonBlocker2", game);
-            g.ButtonBlocker2.gameObject.SetActive(false);
+            g.ButtonBlocker = Blocker("ButtonBlocker", game);
+            g.ButtonBlocker2 = Blocker("ButtonBlocker2", game);
 
             g.betSlotInfoLayer = Node("BetSlotInfoLayer", game);
             g.infoPanel = InfoPanelPart.Build(game).gameObject;

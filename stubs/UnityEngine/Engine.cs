@@ -419,7 +419,7 @@ namespace UnityEngine
 
         public static void Click(GameObject go, PointerEventData.InputButton button)
         {
-            if (!go || !go.activeInHierarchy) return;
+            if (!go || !go.activeInHierarchy || Covered(go)) return;
             for (Transform t = go?.tr; !ReferenceEquals(t, null); t = t.parentT)
             {
                 var hs = Handlers<IPointerClickHandler>(t.go);
@@ -431,10 +431,27 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>
+        /// The raycaster hits the top-most graphic: one drawn later (a later sibling of the object or of one of its
+        /// parents) that stretches over its whole parent takes the pointer, as a blocking panel does.
+        /// </summary>
+        static bool Covered(GameObject go)
+        {
+            for (Transform t = go.tr; !ReferenceEquals(t.parentT, null); t = t.parentT)
+                for (int i = t.GetSiblingIndex() + 1; i < t.parentT.childCount; i++)
+                {
+                    var over = (RectTransform)t.parentT.GetChild(i);
+                    var g = over.GetComponent<UnityEngine.UI.Graphic>();
+                    if (over.gameObject.activeInHierarchy && g && g.enabled && g.raycastTarget
+                        && over.anchorMin == Vector2.zero && over.anchorMax == Vector2.one) return true;
+                }
+            return false;
+        }
+
         public static void Hover(GameObject go)
         {
             var chain = new List<GameObject>();
-            if (go && go.activeInHierarchy)
+            if (go && go.activeInHierarchy && !Covered(go))
                 for (Transform t = go.tr; !ReferenceEquals(t, null); t = t.parentT) chain.Add(t.go);
             var data = new PointerEventData(EventSystem.current);
             foreach (var old in hovered.ToArray())

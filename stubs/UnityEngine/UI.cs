@@ -58,6 +58,7 @@ namespace UnityEngine.UI
     public class Graphic : MonoBehaviour
     {
         public Color color { get; set; } = Color.white;
+        public bool raycastTarget { get; set; } = true;
         public RectTransform rectTransform => (RectTransform)transform;
     }
 
