@@ -1,0 +1,73 @@
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>The header's tabs, close, exit and sound buttons and the game's info button, from inside TC1.</summary>
+    public class GameHeaderTests
+    {
+        static World Tc1()
+        {
+            var w = new World();
+            w.Open("TC1");
+            return w;
+        }
+
+        [Fact]
+        public void TheLobbyTabIsOffInsideAGame()
+        {
+            using var w = Tc1();
+            Assert.Contains("Canvas/Header/LobbyTab  button(off)", w.Screen());
+            w.Do("click LobbyTab");
+            Assert.DoesNotContain("== Lobby", w.Screen());
+            Assert.Contains("== Game90", w.Screen());
+        }
+
+        [Fact]
+        public void TheGameTabNamesTheGameAndShowsTheFirstHundred()
+        {
+            using var w = Tc1();
+            w.Do("click tab300", "click GameTab");
+            Assert.Contains("Canvas/Header/GameTab  button \"TRIPLE CHANCE TIMER\"", w.Screen());
+            Assert.Contains("RightPanel/000Pan/", w.Screen());
+            Assert.DoesNotContain("RightPanel/300Pan/", w.Screen());
+        }
+
+        [Fact]
+        public void CloseGameAndExitInsideAGameGoBackToTheLobby()
+        {
+            using var w = Tc1();
+            w.Do("click CloseGameButton");
+            w.UntilShown("== Lobby");
+            Assert.False(World.GC.gameActive);
+            Assert.DoesNotContain("Canvas/Header/GameTab", w.Screen());
+            w.Do("click Canvas/Lobby/Games/TC1");
+            w.Until(() => World.GC.gameActive && !w.Screen().Contains("== Lobby"), 20, "the game again");
+            w.Do("click ExitButton");
+            w.UntilShown("== Lobby");
+            Assert.False(Application.isQuitting);
+        }
+
+        [Fact]
+        public void TheGamesInfoButtonOpensTodaysHistory()
+        {
+            using var w = Tc1();
+            w.BettingOpen().Do("click Canvas/Game90/PlayButtons/InfoBtn");
+            w.UntilShown("No data found");
+            Assert.Contains("InfoPanel/HistoryTab", w.Screen());
+        }
+
+        [Fact]
+        public void TheSoundButtonMutesTheEffectsAndTurnsThemBackOn()
+        {
+            using var w = Tc1();
+            var effects = AudioManager.Instance.effectsAudioSource;
+            w.Do("click MuteButton");
+            Assert.True(effects.mute);
+            Assert.False(effects.enabled);
+            w.Do("click MuteButton");
+            Assert.False(effects.mute);
+            Assert.True(effects.enabled);
+        }
+    }
+}
