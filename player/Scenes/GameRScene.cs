@@ -63,11 +63,9 @@ namespace Player
             g.doubleBtn = PlayButton("DoubleBtn", buttons);
             g.infoBtn = PlayButton("InfoBtn", buttons);
             g.refreshBtn = PlayButton("RefreshBtn", buttons);
-            g.muteBtn = SceneKit.Button("MuteBtn", buttons, null, "Sound On");
             g.exitBtn = PlayButton("ExitBtn", buttons);
             g.takeBtn = PlayButton("TakeBtn", buttons);
             g.betButton = PlayButton("BetBtn", buttons);
-            SceneKit.Button("WebsiteBtn", buttons, g.OpenUrl);
 
             // The wheel: the number ring turns (WheelR1.rotor) and is snapped to a number (SpinWheelRoulette);
             // its pockets are where the ball rests.
@@ -115,6 +113,10 @@ namespace Player
             }).ToArray();
 
             g.ButtonBlocker = Blocker("ButtonBlocker", root);
+            // sound and website stay clickable over the blocker
+            var top = Node("TopButtons", root);
+            g.muteBtn = SceneKit.Button("MuteBtn", top, null, "Sound On");
+            SceneKit.Button("WebsiteBtn", top, g.OpenUrl);
             g.instructionPanel = CardBoards.Instruction(root).gameObject;
             g.starAnimPanel = Node("StartAnimPanel", root, false);
             g.starAnimPanel.AddComponent<Animator>();

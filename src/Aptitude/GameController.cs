@@ -2795,6 +2795,7 @@ namespace Aptitude
                                     throw new MaxLimitReachedException();
                                 break;
                             case UIManager.GameType.Game16C:
+                            case UIManager.GameType.Game52C:
                                 if (curBet > 10000)
                                     throw new MaxLimitReachedException();
                                 break;
@@ -3528,9 +3529,9 @@ namespace Aptitude
                 case UIManager.GameType.Game16C:
                     if (row)
                     {
-                        for (int i = 0; i < 3; i++)
+                        for (int i = 0; i < 4; i++)
                         {
-                            totalBetChip = (curChip * 3);
+                            totalBetChip = (curChip * 4);
                             if (totalBetChip > balance)
                             {
                                 throw new NotEnoughCoinsException();
