@@ -43,6 +43,10 @@ namespace Tests
             Assert.DoesNotContain("Canvas/Header/GameTab", w.Screen());
             w.Do("click Canvas/Lobby/Games/TC1");
             w.Until(() => World.GC.gameActive && !w.Screen().Contains("== Lobby"), 20, "the game again");
+            // the game listens once, so the next bet is sent once
+            var responses = (System.MulticastDelegate)typeof(Aptitude.SFSConnect).GetField("onExtensionResponse",
+                System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Aptitude.SFSConnect.Instance);
+            Assert.Single(responses.GetInvocationList(), d => d.Target == World.GC);
             w.Do("click ExitButton");
             w.UntilShown("== Lobby");
             Assert.False(Application.isQuitting);

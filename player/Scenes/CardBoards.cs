@@ -1,4 +1,4 @@
-// Shared pieces of the four game scenes of helper F2 (Jeeto Joker, 16 Cards, 52 Cards, roulette):
+// Shared pieces of the four game scenes (Jeeto Joker, 16 Cards, 52 Cards, roulette):
 // the card-table board the three card games have in common, the chip row, and the prefabs.
 using System;
 using System.Linq;
