@@ -114,6 +114,7 @@ namespace Tests
             Login();
             Do("click Canvas/Lobby/Games/" + room);
             Until(() => Screen().Contains("Canvas/Header/GameHeader/GameID  \""), 20, "game " + room);
+            joinedRound = GameId;
             return this;
         }
 
@@ -127,10 +128,16 @@ namespace Tests
         /// <summary>Seconds left on the game's countdown.</summary>
         public static int TimeLeft { get { return Private<int>("gameTime"); } }
 
-        /// <summary>Waits until betting is open with at least that many seconds to go.</summary>
+        string joinedRound;
+
+        /// <summary>
+        /// Waits until betting is open with at least that many seconds to go. After a draw seen here, that is
+        /// once the result has been shown and the board cleared (about 20 s into the next round).
+        /// </summary>
         public World BettingOpen(int seconds = 12)
         {
-            Until(() => Private<bool>("playstatus") && TimeLeft >= seconds, RoundSeconds + 25, "betting to open");
+            Until(() => Private<bool>("playstatus") && TimeLeft >= seconds && (GameId == joinedRound || TimeLeft <= RoundSeconds - 20),
+                RoundSeconds + 25, "betting to open");
             return this;
         }
 
