@@ -12,7 +12,7 @@ namespace Tests
         public PlayedRound()
         {
             using var w = new World(user: "player");
-            w.Open("TC1").BettingOpen(14).Do("click Chip10", "click 5", "click 55", "click 055");
+            w.Open("TC1").BettingOpen(14).Do("click Chip10", "click 5", "click 55", "click tab000", "click 055");
             Played = 30;
             w.UntilShown(Constants.BET_SAVED, World.RoundSeconds);
             w.UntilNextRound();

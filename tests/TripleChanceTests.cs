@@ -50,7 +50,7 @@ namespace Tests
             }
             using var w = Tc1();
             int limit = World.GC.tripleBetLimit;
-            w.BettingOpen().Do("click Chip500");
+            w.BettingOpen().Do("click Chip500", "click tab000");
             for (int i = 0; i < limit / 500; i++) w.Do("click 012");
             Assert.Equal(limit, World.GC.seatBetDict["012"]);
             w.Do("click 012");
@@ -83,7 +83,7 @@ namespace Tests
         public void ClearReturnsEveryStakeAndDoubleDoublesThem()
         {
             using var w = Tc1();
-            w.BettingOpen().Do("click Chip10", "click 3", "click 47", "click 012", "click DoubleBtn");
+            w.BettingOpen().Do("click Chip10", "click 3", "click 47", "click tab000", "click 012", "click DoubleBtn");
             Assert.Equal(new[] { 20, 20, 20 }, World.GC.seatBetDict.Values.ToArray());
             Assert.Equal(100000 - 60, World.GC.balance);
             w.Do("click ClearBtn");
@@ -138,7 +138,7 @@ namespace Tests
         public void ARoundSendsTheBetsShowsTheDrawAndRepeatsThem()
         {
             using var w = Tc1();
-            w.BettingOpen(14).Do("click Chip10", "click 5", "click 55", "click 055");
+            w.BettingOpen(14).Do("click Chip10", "click 5", "click 55", "click tab000", "click 055");
             w.UntilShown(Constants.BET_SAVED, World.RoundSeconds);
             w.UntilNextRound();
             string screen = w.Screen();
