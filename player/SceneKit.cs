@@ -68,6 +68,18 @@ namespace Player
 
         public static Sprite Blank(string name) { return new Sprite(name); }
 
+        /// <summary>
+        /// A game scene's root with its Canvas and, as child 0, the inactive game root: AssetLoader hands that
+        /// child on, and UIManager.OnDownloadSuccess runs the game's Init and only then activates it, so nothing
+        /// in it wakes or updates before the game is assigned.
+        /// </summary>
+        public static GameObject GameRoot(string canvasName, string gameName)
+        {
+            var canvas = Node(canvasName);
+            canvas.AddComponent<Canvas>();
+            return Node(gameName, canvas, false);
+        }
+
         /// <summary>A panel: an object with an Image, under parent.</summary>
         public static GameObject Panel(string name, GameObject parent, bool active = true)
         {

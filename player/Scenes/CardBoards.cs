@@ -50,17 +50,6 @@ namespace Player
             return Enumerable.Range(1, 5).Select(i => Blank("Power" + i + "X")).ToArray();
         }
 
-        /// <summary>
-        /// The scene root with its Canvas and, as child 0, the inactive game root: UIManager re-parents child 0
-        /// under the main "Canvas", calls Init and only then activates it.
-        /// </summary>
-        public static GameObject GameRoot(string canvasName, string rootName, out GameObject canvas)
-        {
-            canvas = Node(canvasName);
-            canvas.AddComponent<Canvas>();
-            return Node(rootName, canvas, false);
-        }
-
         /// <summary>Holder of the prefabs the game instantiates: active objects under an inactive parent.</summary>
         public static GameObject Prefabs(GameObject root)
         {
@@ -114,9 +103,8 @@ namespace Player
         public static CardBoard Build(CardSpec s)
         {
             var b = new CardBoard();
-            GameObject canvas;
-            var root = b.Root = GameRoot(s.Canvas, s.Root, out canvas);
-            b.Canvas = canvas;
+            var root = b.Root = GameRoot(s.Canvas, s.Root);
+            b.Canvas = root.transform.parent.gameObject;
             b.Prefabs = Prefabs(root);
 
             b.Suits = s.Suits.Select(x => Blank("Suit" + x)).ToArray();
@@ -320,14 +308,8 @@ namespace Player
         /// <summary>The win dialog prefab (16C/52C instantiate it under betSlotInfoLayer); its close button calls DisableDia.</summary>
         static GameObject WinDialogPrefab(GameObject prefabs)
         {
-            var go = Node("WinDialog", prefabs);
-            go.AddComponent<Image>();
-            var d = go.AddComponent<WinDialog>();
-            d.winTxt = Label("WinTxt", go);
-            d.winSingleTxt = Label("WinSingleTxt", go);
-            d.winDoubleTxt = Label("WinDoubleTxt", go);
-            d.winTripleTxt = Label("WinTripleTxt", go);
-            Persistent(SceneKit.Button("CloseBtn", go), d, "DisableDia");
+            var go = NumberBoards.WinDialog(prefabs);
+            Persistent(SceneKit.Button("CloseBtn", go), go.GetComponent<WinDialog>(), "DisableDia");
             return go;
         }
     }

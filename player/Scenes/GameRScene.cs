@@ -13,8 +13,8 @@ namespace Player
     {
         public static void Build()
         {
-            GameObject canvas;
-            var root = CardBoards.GameRoot("GameRCanvas", "GameR", out canvas);
+            var root = GameRoot("GameRCanvas", "GameR");
+            var canvas = root.transform.parent.gameObject;
             var prefabs = CardBoards.Prefabs(root);
             var g = root.AddComponent<GameR>();
 

@@ -8,19 +8,6 @@ namespace Player
 {
     public static class NumberBoards
     {
-        /// <summary>
-        /// The scene root (a Canvas, not named "Canvas": code finds the main one by that name) and its
-        /// child 0, the game root that AssetLoader hands to UIManager. The game root is saved inactive:
-        /// UIManager.OnDownloadSuccess runs the game's Init and only then activates it, so nothing in it
-        /// wakes or updates before the game is assigned.
-        /// </summary>
-        public static GameObject GameRoot(string canvasName, string gameName)
-        {
-            var canvas = Node(canvasName);
-            canvas.AddComponent<Canvas>();
-            return Node(gameName, canvas, false);
-        }
-
         /// <summary>Prefabs live under an inactive holder in the game, so they never wake or get found.</summary>
         public static GameObject Prefabs(GameObject game)
         {
