@@ -162,7 +162,10 @@ public class InfoPanel : MonoBehaviour
 		
 		gameObject.SetActive(true);
 		TabsActivate(false, true, false, false, false);
-		PreparePayslip();
+		// The slip files seats as single, double and triple by their length, and ClearPayslip
+		// clears it, for TC1 alone.
+		if (UIManager.Instance.gameType == UIManager.GameType.TC1)
+			PreparePayslip();
 	}
 	
 	public void OnReportPressed()

@@ -20,29 +20,6 @@ public class LobbyCS : MonoBehaviour
 
     void Start()
     {
-        // Every button is hidden first, so only assigned games end up visible.
-        if (gameButtons.Length > 0)
-        {
-            foreach (var item in gameButtons)
-            {
-                item.gameObject.SetActive(false);
-            }
-
-            // Buttons are matched by GameObject name, so each button's name must equal an assigned
-            // game name exactly; unmatched names stay hidden.
-            foreach (var assignedGameName in Aptitude.GameController.Instance.assginedGames)
-            {
-                for (int i = 0; i < gameButtons.Length; i++)
-                {
-                    if(gameButtons[i].name == assignedGameName)
-                    {
-                        gameButtons[i].SetActive(true);
-                    }
-                }
-            }
-            
-        }
-
         var t = transform.GetChild(0).GetChild(1).transform;
 
         t.position = new Vector3(1, 1, 1);
@@ -83,6 +60,29 @@ public class LobbyCS : MonoBehaviour
 
         UIManager.Instance.header.GetComponent<Header>().SwitchToLobby();
         UIManager.Instance.bulletinBoard.GetComponent<BulletinBoard>().Enable(true);
+
+        // Every button is hidden first, so only assigned games end up visible.
+        if (gameButtons.Length > 0)
+        {
+            foreach (var item in gameButtons)
+            {
+                item.gameObject.SetActive(false);
+            }
+
+            // Buttons are matched by GameObject name, so each button's name must equal an assigned
+            // game name exactly; unmatched names stay hidden.
+            foreach (var assignedGameName in Aptitude.GameController.Instance.assginedGames)
+            {
+                for (int i = 0; i < gameButtons.Length; i++)
+                {
+                    if(gameButtons[i].name == assignedGameName)
+                    {
+                        gameButtons[i].SetActive(true);
+                    }
+                }
+            }
+            
+        }
 
 
 

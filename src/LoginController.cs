@@ -30,7 +30,8 @@ public class LoginController : MonoBehaviour
         Login login = UIManager.Instance.login.GetComponent<Login>();
         login.PlayLoaderAnim();
         SFSConnect.Instance.Login(nameInput.text, passInput.text, (success) => {
-            // SaveUser keeps the name and password only when remember me is on.
+            // SaveUser stores the name and password with the remember me flag; LoadUser fills
+            // the fields only when that flag is on.
             if (success)
             {
                 UIManager.Instance.SaveUser();

@@ -37,10 +37,13 @@ namespace Tests
         public void CloseGameAndExitInsideAGameGoBackToTheLobby()
         {
             using var w = Tc1();
-            w.Do("click CloseGameButton");
+            w.BettingOpen(15).Do("click CloseGameButton");
             w.UntilShown("== Lobby");
             Assert.False(World.GC.gameActive);
             Assert.DoesNotContain("Canvas/Header/GameTab", w.Screen());
+            // the closed game's board stays beneath the lobby, which takes its clicks
+            w.Do("click Canvas/Game90/SingleBetContainer/5");
+            Assert.Empty(World.GC.seatBetDict);
             w.Do("click Canvas/Lobby/Games/TC1");
             w.Until(() => World.GC.gameActive && !w.Screen().Contains("== Lobby"), 20, "the game again");
             // the game listens once, so the next bet is sent once

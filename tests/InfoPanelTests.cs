@@ -61,6 +61,8 @@ namespace Tests
             w.Do("click Canvas/Header/GameHeader/HistoryButton");
             w.UntilShown("HistoryTab/Rows/Viewport/Content/0H");
             Assert.Contains("PlayTotal  \"" + round.Played + "\"", w.Screen());
+            Assert.Contains("PageNumber  \"1\"", w.Screen());
+            Assert.Contains("PrevPageButton  button(off)", w.Screen());
             Assert.Contains("NextPageButton  button(off)", w.Screen());
             w.Do("click HistoryTab/Rows/Viewport/Content/0H", "click Canvas/Game90/InfoPanel/DetailsButton");
             Assert.Contains("Single : 5", w.Screen());

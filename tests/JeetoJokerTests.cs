@@ -26,6 +26,10 @@ namespace Tests
             Assert.Contains("Canvas/GameJJ/BetButtonContainer/23  button \"KC | Play\"", screen);
             Assert.Matches("Canvas/GameJJ/Texts/RoomIDTxt  \"\\d+JJ\\d+\"", screen);
             Assert.Contains("Canvas/GameJJ/Texts/UserNameTxt  \"" + w.User + "\"", screen);
+            // a group's image shows only while it is pointed at
+            Assert.False(GameObject.Find("Canvas/GameJJ/RowButtonPanel/AH").GetComponent<Image>().enabled);
+            w.Do("hover AH");
+            Assert.True(GameObject.Find("Canvas/GameJJ/RowButtonPanel/AH").GetComponent<Image>().enabled);
         }
 
         [Fact]
@@ -34,12 +38,17 @@ namespace Tests
             using var w = Jj1();
             w.BettingOpen().Do("click Chip10", "click 12", "click Chip5", "click 12");
             Assert.Equal(15, World.GC.seatBetDict["12"]);
-            Assert.Contains("BetButtonContainer/12  button \"QD | 15 | 15\"", w.Screen());
-            w.Do("rclick 12");
+            Assert.Contains("BetButtonContainer/12  button \"QD | 15\"", w.Screen());
+            // the pay check's slip is TC1's: here it only opens its tab
+            w.Do("click Canvas/Header/GameHeader/PayCheckButton");
+            Assert.True(GameObject.Find("Canvas/GameJJ/InfoPanel/PayCheckTab").activeInHierarchy);
+            Assert.Equal("", w.Errors());
+            w.Do("click Canvas/GameJJ/InfoPanel/CloseButton", "rclick 12");
             Assert.Equal(10, World.GC.seatBetDict["12"]);
             w.Do("rclick 12");
             Assert.Empty(World.GC.seatBetDict);
             Assert.Equal(100000, World.GC.balance);
+            Assert.Contains("BetButtonContainer/12  button \"QD\"", w.Screen());
         }
 
         [Fact]

@@ -108,6 +108,7 @@ namespace Tests
             string name = "new" + w.User;
             w.Boot().Do("click SignUpButton");
             w.Shell.Run(0.2f);
+            Assert.DoesNotContain("Canvas/Signup/Calendar/DateButton", w.Screen());
             w.Do("click Canvas/Signup/SubmitButton");
             Assert.Contains(Constants.SIGNUP_EMPTY_USERNAME, w.Screen());
             w.Do("type Canvas/Signup/Username " + name, "type Canvas/Signup/Password secret", "click Canvas/Signup/SubmitButton");
@@ -166,12 +167,9 @@ namespace Tests
             Assert.True(Application.isQuitting);
         }
 
-        [Fact]
-        public void TheServersStopInAGameBringsBackTheLoginWithTheAlert()
+        /// <summary>The same account logging in elsewhere: the server stops this session.</summary>
+        static void LogInElsewhere(World w)
         {
-            using var w = new World();
-            w.Open("TC1");
-            // the same account logging in elsewhere: the server stops this session
             var other = new Sfs2X.SmartFox();
             other.AddEventListener(Sfs2X.Core.SFSEvent.CONNECTION, e => other.Send(new Sfs2X.Requests.LoginRequest(w.User, w.Password, "Casino")));
             other.Connect("127.0.0.1", World.Server().SfsPort);
@@ -179,6 +177,34 @@ namespace Tests
             other.Disconnect();
             Assert.Contains("== Login", w.Screen());
             Assert.Contains("== RetryPanel", w.Screen());
+            Assert.DoesNotContain("== Lobby", w.Screen());
+        }
+
+        [Fact]
+        public void TheServersStopInTheLobbyOrInAGameBringsBackTheLoginWithTheAlert()
+        {
+            using var w = new World();
+            w.Login();
+            LogInElsewhere(w);
+            w.Do("click OkButton", "click LoginButton");
+            w.UntilShown("== Lobby");
+            w.Do("click Canvas/Lobby/Games/TC1");
+            w.UntilShown("Canvas/Header/GameHeader/GameID  \"", 20);
+            LogInElsewhere(w);
+            Assert.Equal("", w.Errors());
+        }
+
+        [Fact]
+        public void LogoutGoesBackToTheLoginAndTheNextAccountSeesItsOwnGames()
+        {
+            using var w = new World(user: "limited");
+            w.Login().Do("click LogoutButton");
+            w.UntilShown("== Login");
+            Assert.DoesNotContain("== Header", w.Screen());
+            Assert.DoesNotContain("== Lobby", w.Screen());
+            w.Do("type Username poor", "type Password pw", "click LoginButton");
+            w.UntilShown("== Lobby");
+            Assert.Contains("Canvas/Lobby/Games/  buttons TC1 DC1 STW1 JJ1 SC1 FC1 RT1", w.Screen());
         }
 
         [Fact]

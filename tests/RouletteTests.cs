@@ -101,13 +101,19 @@ namespace Tests
         }
 
         [Fact]
-        public void EscapeClosesTheGame()
+        public void EscapeClosesTheGameAndTheGameReopenedInTheRoundCountsDownOnce()
         {
             using var w = Rt1();
-            w.Do("key Escape");
+            w.BettingOpen(25).Do("key Escape");
             w.UntilShown("Canvas/Header/LobbyHeader/");
             Assert.Contains("Canvas/Lobby/Games/", w.Screen());
             Assert.DoesNotContain("Canvas/Header/GameHeader/", w.Screen());
+            w.Do("click Canvas/Lobby/Games/RT1");
+            w.Until(() => w.Screen().Contains("== GameR") && !w.Screen().Contains("== Lobby"), 20, "the game again");
+            w.Shell.Run(1); // the server's init
+            int left = World.TimeLeft;
+            w.Shell.Run(5);
+            Assert.InRange(left - World.TimeLeft, 4, 6);
         }
 
         [Fact]
@@ -120,7 +126,7 @@ namespace Tests
         }
 
         [Fact]
-        public void ARoundClosesBettingAtTenSecondsAndShowsTheNumber()
+        public void ARoundClosesBettingAtTenSecondsShowsTheNumberAndARepeatReachesTheNextDraw()
         {
             using var w = Rt1();
             w.BettingOpen(14).Do("click Chip10", "click Red");
@@ -132,6 +138,10 @@ namespace Tests
             string number = w.Screen().Split('\n').First(l => l.StartsWith("Canvas/GameR/ResultPanel/ResultTxt")).Split('"')[1];
             Assert.Equal(number, w.Screen().Split('\n').First(l => l.StartsWith("Canvas/GameR/History/His0/Number")).Split('"')[1]);
             Assert.Contains("Canvas/Header/GameHeader/Balance  \"" + World.GC.balance.ToString("F2") + "\"", w.Screen());
+            w.UntilNextRound().Do("click RepeatBtn");
+            Assert.Equal(10, World.GC.groupBetDict["Red"]);
+            w.UntilShown(Constants.BET_SAVED, World.RoundSeconds);
+            Assert.Equal(10, World.GC.groupBetDict["Red"]);
         }
     }
 }

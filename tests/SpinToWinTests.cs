@@ -21,7 +21,7 @@ namespace Tests
             {
                 poor.BettingOpen().Do("click Chip2", "click OddsBtn");
                 Assert.Empty(World.GC.seatBetDict);
-                Assert.Contains("GameS2W/MsgTxt  \"" + Constants.PLACE_YOUR_BETS + "\"", poor.Screen());
+                Assert.DoesNotContain(Constants.NOT_ENOUGH_POINTS, poor.Screen());     // refused silently
                 poor.Do("click Chip1", "click EvensBtn");
                 Assert.Equal(new[] { "0", "2", "4", "6", "8" }, World.GC.seatBetDict.Keys.OrderBy(k => k));
                 Assert.Equal(0, World.GC.balance);
@@ -61,23 +61,25 @@ namespace Tests
         }
 
         [Fact]
-        public void ARoundShowsTheWinLaterAndOnlyClearBringsBackRepeat()
+        public void ARoundShowsTheWinLaterAndARepeatReachesTheNextDraw()
         {
             using var w = Stw1();
             w.BettingOpen(14).Do("click Chip10", "click OddsBtn", "click EvensBtn");
             w.UntilShown("GameS2W/MsgTxt  \"" + Constants.BET_SAVED + "\"", World.RoundSeconds);
-            string round = World.GameId;
-            w.Until(() => World.GameId != round, World.RoundSeconds, "the draw");
+            w.Until(() => World.TimeLeft == 0, 10, "the draw");
             var sinceDraw = Stopwatch.StartNew();
             w.Until(() => UIManager.Instance.winTxt.text == "90", 20, "the win");
             Assert.InRange(sinceDraw.Elapsed.TotalSeconds, 8, 20);
             w.UntilShown("GameS2W/Wheel/ResultTxt", 20);
             Assert.Contains("GameS2W/WinTxt  \"90\"", w.Screen());
+            w.UntilNextRound();
             Assert.Empty(World.GC.seatBetDict);
-            Assert.Contains("RepeatBtn(off)", w.Screen());
-            w.Do("click BetContainer/3", "click ClearBtn", "click RepeatBtn");
+            Assert.DoesNotContain("RepeatBtn(off)", w.Screen());
+            w.Do("click RepeatBtn");
             Assert.Equal(10, World.GC.seatBetDict.Count);
             Assert.Equal(100000 - 100 + 90 - 100, World.GC.balance);
+            w.UntilShown("GameS2W/MsgTxt  \"" + Constants.BET_SAVED + "\"", World.RoundSeconds);
+            Assert.Equal(10, World.GC.seatBetDict.Count);
         }
     }
 }

@@ -135,19 +135,26 @@ namespace Tests
         }
 
         [Fact]
-        public void ARoundSendsTheBetsShowsTheDrawAndRepeatsThem()
+        public void ARoundShowsTheWonSeatsPopupAndTheStakesAfterTheResultStayForTheNextDraw()
         {
             using var w = Tc1();
-            w.BettingOpen(14).Do("click Chip10", "click 5", "click 55", "click tab000", "click 055");
+            var singles = Enumerable.Range(0, 10).Select(i => "click SingleBetContainer/" + i);
+            w.BettingOpen(14).Do(new[] { "click Chip10" }.Concat(singles).Concat(new[] { "click 55", "click tab000", "click 055" }).ToArray());
             w.UntilShown(Constants.BET_SAVED, World.RoundSeconds);
+            bool amused = false;
+            w.Until(() => { amused |= w.Screen().Contains(Constants.FOR_AMUSE_NO_CASH); return w.Screen().Contains("BetSlotInfo(Clone)/WinTxt  \"90\""); },
+                World.RoundSeconds, "the won seat's popup");
+            Assert.False(amused);
+            Assert.Contains("BetSlotInfo(Clone)/PlayForTxt  \"10\"", w.Screen());
+            Assert.Contains("Canvas/Game90/WinTxt  \"", w.Screen());
             w.UntilNextRound();
-            string screen = w.Screen();
-            var history = screen.Split('\n').Where(l => l.Contains("/History/")).ToList();
-            Assert.NotEmpty(history);
-            Assert.Contains("Canvas/Header/GameHeader/Balance  \"" + World.GC.balance.ToString("F2") + "\"", screen);
+            Assert.NotEmpty(w.Screen().Split('\n').Where(l => l.Contains("/History/")));
+            Assert.Contains("Canvas/Header/GameHeader/Balance  \"" + World.GC.balance.ToString("F2") + "\"", w.Screen());
             Assert.Empty(World.GC.seatBetDict);
             w.Do("click RepeatBtn");
-            Assert.Equal(new[] { "5", "55", "055" }, World.GC.seatBetDict.Keys.OrderBy(k => k.Length));
+            Assert.Equal(12, World.GC.seatBetDict.Count);
+            w.UntilShown(Constants.BET_SAVED, World.RoundSeconds);
+            Assert.Equal(12, World.GC.seatBetDict.Count);
         }
     }
 }

@@ -18,7 +18,7 @@ namespace Tests
     /// <summary>The start and the server stand-in, as a user runs them: typed lines in, the screen out.</summary>
     public sealed class World : IDisposable
     {
-        public const int RoundSeconds = 40;
+        public const int RoundSeconds = 40, ResultSeconds = 15;
         static readonly string dir = Directory.CreateTempSubdirectory("casino-tests").FullName;
         static Server server, otherVersion;
         static int users;
@@ -37,7 +37,7 @@ namespace Tests
                 for (int i = 1; i <= 200; i++) accounts.Append("u" + i + ",pw" + i + ",100000,TC1;DC1;STW1;JJ1;SC1;FC1;RT1\n");
                 accounts.Append("poor,pw,5,TC1;DC1;STW1;JJ1;SC1;FC1;RT1\nlimited,pw,1000,TC1;DC1;STW1\nplayer,pw,100000,TC1\n");
                 File.WriteAllText(Path.Combine(dir, "accounts.csv"), accounts.ToString());
-                server = GameServer.Server.Start(new ServerSettings { SfsPort = 0, HttpPort = 0, RoundSeconds = RoundSeconds, AccountsFile = Path.Combine(dir, "accounts.csv") });
+                server = GameServer.Server.Start(new ServerSettings { SfsPort = 0, HttpPort = 0, RoundSeconds = RoundSeconds, ResultSeconds = ResultSeconds, AccountsFile = Path.Combine(dir, "accounts.csv") });
             }
             return server;
         }
@@ -104,7 +104,6 @@ namespace Tests
             Boot();
             Do("type Username " + User, "type Password " + Password, "click LoginButton");
             UntilShown("Canvas/Lobby/Games/", 15);
-            Shell.Run(0.2f); // the lobby's Start, which hides the games not assigned, runs at the next frame
             return this;
         }
 
@@ -114,7 +113,6 @@ namespace Tests
             Login();
             Do("click Canvas/Lobby/Games/" + room);
             Until(() => Screen().Contains("Canvas/Header/GameHeader/GameID  \""), 20, "game " + room);
-            joinedRound = GameId;
             return this;
         }
 
@@ -128,28 +126,25 @@ namespace Tests
         /// <summary>Seconds left on the game's countdown.</summary>
         public static int TimeLeft { get { return Private<int>("gameTime"); } }
 
-        string joinedRound;
-
         /// <summary>
-        /// Waits until betting is open with at least that many seconds to go. After a draw seen here, that is
-        /// once the result has been shown and the board cleared (about 20 s into the next round).
+        /// Waits until betting is open with at least that many seconds to go. The next round's reset comes after
+        /// the result phase, once the result has been shown and the board cleared.
         /// </summary>
         public World BettingOpen(int seconds = 12)
         {
-            Until(() => Private<bool>("playstatus") && TimeLeft >= seconds && (GameId == joinedRound || TimeLeft <= RoundSeconds - 20),
-                RoundSeconds + 25, "betting to open");
+            Until(() => Private<bool>("playstatus") && TimeLeft >= seconds, RoundSeconds + ResultSeconds + 10, "betting to open");
             return this;
         }
 
         /// <summary>The round's id as the header shows it.</summary>
         public static string GameId { get { return GameObject.Find("Canvas/Header/GameHeader/GameID").GetComponent<UnityEngine.UI.Text>().text; } }
 
-        /// <summary>Waits for the round's draw, then until its result has been shown and the board cleared.</summary>
+        /// <summary>Waits for the round's draw and its result phase, until the next round opens betting.</summary>
         public World UntilNextRound()
         {
             string round = GameId;
-            Until(() => GameId != round, RoundSeconds + 5, "the draw");
-            Until(() => Private<bool>("playstatus") && TimeLeft <= RoundSeconds - 20, RoundSeconds, "the next round");
+            Until(() => GameId != round, RoundSeconds + ResultSeconds + 5, "the next round");
+            Until(() => Private<bool>("playstatus"), 5, "betting to open");
             return this;
         }
 

@@ -77,17 +77,23 @@ namespace Player
             return SceneKit.Button(name, parent);
         }
 
-        /// <summary>A seat or group face: Image, children Frame, Card/Icon (1), Name, Stake (3) with its Text.</summary>
-        static GameObject Face(string name, GameObject parent, string second, string label)
+        /// <summary>
+        /// A seat or group face: Image, children Frame, Card/Icon (1), Name, and with stake a Stake (3) with its Text.
+        /// Without it, child 3 is the value chip that GameJoker.Init and GameJoker16C.PlaceValueChips add.
+        /// </summary>
+        static GameObject Face(string name, GameObject parent, string second, string label, bool stake = false)
         {
             var go = Node(name, parent);
             go.AddComponent<Image>();
             Picture("Frame", go);
             Picture(second, go);
             Label("Name", go, label);
-            var stake = Picture("Stake", go);
-            stake.enabled = false;
-            Label("Text", stake.gameObject);
+            if (stake)
+            {
+                var chip = Picture("Stake", go);
+                chip.enabled = false;
+                Label("Text", chip.gameObject);
+            }
             return go;
         }
 
@@ -118,7 +124,7 @@ namespace Player
                 for (int second = 0; second < (s.SuitFirst ? s.Ranks.Length : s.Suits.Length); second++)
                 {
                     int rank = s.SuitFirst ? second : first, suit = s.SuitFirst ? first : second;
-                    var seat = Face(SeatName(s, rank, suit), seats, "Card", s.Ranks[rank] + s.Suits[suit]);
+                    var seat = Face(SeatName(s, rank, suit), seats, "Card", s.Ranks[rank] + s.Suits[suit], s.SeatType == typeof(Button52C));
                     seat.AddComponent<Button>();
                     seat.AddComponent(s.SeatType);
                     var card = seat.transform.GetChild(1).gameObject;
@@ -195,7 +201,9 @@ namespace Player
 
         static void Group(GameObject panel, string name, bool row, int tab, string[] seats)
         {
-            var g = Face(name, panel, "Icon", name).AddComponent<GroupButtonJJ>();
+            var face = Face(name, panel, "Icon", name);
+            face.GetComponent<Image>().enabled = false;     // shown while pointed at
+            var g = face.AddComponent<GroupButtonJJ>();
             g.isButtonGroup = true;
             g.row = row;
             g.tab = tab;

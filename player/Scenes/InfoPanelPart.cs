@@ -42,6 +42,7 @@ namespace Player
             info.endPTotalT = Label("EndPointTotal", info.historyTab);
             info.decreaseBtn = Button("PrevPageButton", info.historyTab, null, "<");
             info.pageNumberTxt = Label("PageNumber", info.historyTab);
+            info.currentpageNumber = 1;     // pages count from 1
             info.increaseBtn = Button("NextPageButton", info.historyTab, null, ">");
             info.gameHistoryloadingPanel = Panel("LoadingPanel", info.historyTab, false);
             Label("Text", info.gameHistoryloadingPanel, "Loading...");
@@ -100,9 +101,9 @@ namespace Player
 
         /// <summary>
         /// A date picker: child 0 is the popup (year/month arrows and the day grid, whose first cell the
-        /// controller copies into 42), then the shown date and the button that opens the popup for it.
+        /// controller copies into 42), then, with dateButton, the shown date and the button that opens the popup for it.
         /// </summary>
-        public static CalendarController Calendar(string name, GameObject parent)
+        public static CalendarController Calendar(string name, GameObject parent, bool dateButton = true)
         {
             var go = Node(name, parent);
             var cal = go.AddComponent<CalendarController>();
@@ -120,6 +121,7 @@ namespace Player
             cell._calendarInstance = cal;
             Persistent(item, cell, "OnDateItemClick");
             cal._item = item.gameObject;
+            if (!dateButton) return cal;
             cal._currentDate = Label("Date", go);
             Button("DateButton", go, () => cal.ShowCalendar(cal._currentDate), "DATE");
             return cal;

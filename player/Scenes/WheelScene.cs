@@ -123,7 +123,7 @@ namespace Player
             signup.emailInput = Field("Email", go);
             var dob = Button("DobButton", go, signup.OnDobClick);
             signup.dobTxt = dob.transform.GetChild(0).GetComponent<Text>();
-            signup.calendar = InfoPanelPart.Calendar("Calendar", go);
+            signup.calendar = InfoPanelPart.Calendar("Calendar", go, false);
             signup.statusTxt = Label("Status", go);
             Button("SubmitButton", go, signup.Submit, "SUBMIT");
             Button("CloseButton", go, () => gm.closeGO(go), "X");
@@ -134,6 +134,9 @@ namespace Player
         {
             var go = Panel("Lobby", canvas, false);
             var lobby = go.AddComponent<LobbyCS>();
+            // stretched over the screen: it takes the clicks meant for a closed game's board beneath it
+            go.GetComponent<RectTransform>().anchorMin = Vector2.zero;
+            go.GetComponent<RectTransform>().anchorMax = Vector2.one;
 
             // child 0 holds the tabs (LobbyCS.Start moves its second child)
             var tabs = Node("Tabs", go);

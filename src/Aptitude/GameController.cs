@@ -763,7 +763,10 @@ namespace Aptitude
                             if (playBalance <= 0)
                                 UIManager.Instance.EnablePasswordButton(false);
                             // The enumerator is kept so "reset" and PopulateResetData can stop
-                            // this exact instance.
+                            // this exact instance. A countdown still running from an earlier
+                            // open of the game in this round is stopped first.
+                            if (countdownTimerCo != null)
+                                StopCoroutine(countdownTimerCo);
                             countdownTimerCo = StartCountdown();
                             StartCoroutine(countdownTimerCo);
                             break;

@@ -65,6 +65,7 @@ namespace Aptitude
             sfs.AddEventListener(SFSEvent.CONNECTION_LOST, OnConnectionLost);
             sfs.AddEventListener(SFSEvent.LOGIN, OnLogin);
             sfs.AddEventListener(SFSEvent.LOGIN_ERROR, OnLoginError);
+            sfs.AddEventListener(SFSEvent.LOGOUT, OnLogout);
             sfs.AddEventListener(SFSEvent.ROOM_JOIN, OnRoomJoin);
             sfs.AddEventListener(SFSEvent.ROOM_JOIN_ERROR, OnRoomJoinError);
             sfs.AddEventListener(SFSEvent.EXTENSION_RESPONSE, OnExtensionResponse);
@@ -159,6 +160,16 @@ namespace Aptitude
         {
             UIManager.Instance.ShowAlertDialog((string)evt.Params["errorMessage"]);
             EndLogin(false);
+        }
+
+        /// <summary>
+        /// A logout ends at the login panel with the header hidden, as a lost connection does, but
+        /// without its alert.
+        /// </summary>
+        void OnLogout(BaseEvent evt)
+        {
+            UIManager.Instance.EnableHeader(false);
+            UIManager.Instance.RestLoginAndLobby(true, false);
         }
 
         void OnRoomJoin(BaseEvent evt)

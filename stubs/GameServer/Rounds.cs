@@ -62,7 +62,7 @@ namespace GameServer
         public GameDef Game;            // null for the lobby
         public int SpinNo = 1000;
         public DateTime Start, End;     // UTC
-        public int Phase;               // 0 betting open, 1 betting closed, 2 drawn
+        public int Phase;               // 0 betting open, 1 betting closed, 2 drawn (the result phase until the next reset)
         public readonly List<Draw> Draws = new List<Draw>();   // every draw, oldest first
     }
 
@@ -115,7 +115,8 @@ namespace GameServer
 
         IEnumerable<Session> Spawned(Room r) { return sessions.Where(x => x.Room == r && x.Spawned && x.Account != null).ToList(); }
 
-        // Runs every 100 ms under the lock: stop_betting, then lucky at 3 s left, then the next round's reset at 0.
+        // Runs every 100 ms under the lock: stop_betting, then lucky at 3 s left, then the result phase, then the
+        // next round's reset.
         void Tick(Room r, DateTime now)
         {
             if (r.Phase == 0 && now >= r.End.AddSeconds(-r.Game.CloseSeconds))
@@ -128,8 +129,9 @@ namespace GameServer
                 r.Phase = 2;
                 DrawRound(r);
             }
-            if (r.Phase == 2 && now >= r.End)
-                NewRound(r, now - r.End > TimeSpan.FromSeconds(1) ? now : r.End, true);
+            DateTime next = r.End.AddSeconds(Settings.ResultSeconds);
+            if (r.Phase == 2 && now >= next)
+                NewRound(r, now - next > TimeSpan.FromSeconds(1) ? now : next, true);
         }
 
         void PutRoundInfo(ISFSObject p, Room r)

@@ -17,6 +17,7 @@ namespace GameServer
         public int SfsPort = 9933;              // 0 picks a free port
         public int HttpPort = 8080;             // 0 picks a free port
         public int RoundSeconds = 60;           // length of one round; betting closes at 8 s left (10 s for RT1)
+        public int ResultSeconds = 15;          // the result phase between a round's end and the next round's reset
         public string Version = "1.0";          // getVersion.php "D"; must equal the client's Application.version
         public string AccountsFile = "accounts.csv";
         public string Bulletin = "Welcome";     // bulletin board message
@@ -253,12 +254,14 @@ namespace GameServer
                 if (acc == null) { Send(s, 0, 1, Error(2, "Unknown user name")); return; }
                 if (acc.Password != pass) { Send(s, 0, 1, Error(3, "Wrong password")); return; }
             }
-            // One session an account: an earlier one is stopped (the client's "stop": back to its login).
+            // One session an account: an earlier one is stopped (the client's "stop"), then its connection is
+            // closed, so the client ends at its login wherever it is.
             foreach (var old in sessions.Where(x => x != s && x.Account == acc).ToList())
             {
                 SendExtension(old, "stop", new SFSObject());
                 old.Account = null;
                 old.Room = null;
+                try { old.Client.Client.Shutdown(SocketShutdown.Send); } catch (Exception) { }
             }
             s.Account = acc;
             s.UserId = ++nextUserId;
