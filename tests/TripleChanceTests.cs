@@ -148,7 +148,7 @@ namespace Tests
             Assert.Contains("BetSlotInfo(Clone)/PlayForTxt  \"10\"", w.Screen());
             Assert.Contains("Canvas/Game90/WinTxt  \"", w.Screen());
             w.UntilNextRound();
-            Assert.NotEmpty(w.Screen().Split('\n').Where(l => l.Contains("/History/")));
+            Assert.Contains(w.Screen().Split('\n'), l => l.Contains("/History/"));
             Assert.Contains("Canvas/Header/GameHeader/Balance  \"" + World.GC.balance.ToString("F2") + "\"", w.Screen());
             Assert.Empty(World.GC.seatBetDict);
             w.Do("click RepeatBtn");
