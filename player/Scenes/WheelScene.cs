@@ -132,11 +132,9 @@ namespace Player
 
         static GameObject Lobby(GameObject canvas, UIManager ui)
         {
-            var go = Panel("Lobby", canvas, false);
-            var lobby = go.AddComponent<LobbyCS>();
             // stretched over the screen: it takes the clicks meant for a closed game's board beneath it
-            go.GetComponent<RectTransform>().anchorMin = Vector2.zero;
-            go.GetComponent<RectTransform>().anchorMax = Vector2.one;
+            var go = Blocker("Lobby", canvas).gameObject;
+            var lobby = go.AddComponent<LobbyCS>();
 
             // child 0 holds the tabs (LobbyCS.Start moves its second child)
             var tabs = Node("Tabs", go);
