@@ -38,6 +38,7 @@ public class BulletinBoard : MonoBehaviour
         {
             Debug.Log("ERROR: " + www.error);
         }
+        www.Dispose();
     }
 
     /// <summary>

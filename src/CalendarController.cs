@@ -226,13 +226,19 @@ public class CalendarController : MonoBehaviour
 
         DateTime now = DateTime.Now;
         _currentDate.text = now.Day + "/" + now.Month + "/" + now.Year;
+        dateM = now.Day + "/" + now.Month + "/" + now.Year;
 
         DateTime date1 = new DateTime(1970, 1, 1);
         var x = (now - date1);
         date = x.TotalMilliseconds.ToString("####");
 
-        // Only the header labels change; the grid keeps showing the month that was displayed
-        // before.
+        // The month shown goes back to the current one: the grid is rebuilt once Start has made it
+        // (before that, Start builds it on the current month), and the header labels follow.
+        _dateTime = now;
+        if (_dateItems.Count == _totalDateNum)
+        {
+            CreateCalendar();
+        }
         _yearNumText.text = now.Year.ToString();
         _monthNumText.text = now.Month.ToString();
     }

@@ -107,7 +107,7 @@ public class InfoPanel : MonoBehaviour
 		{
 			if (currentpageNumber < totalPages && currentpageNumber > 0)
 			{
-				currentOffset += 100;
+				currentOffset += 200;
 				currentpageNumber++;
 			}
 		}
@@ -116,16 +116,13 @@ public class InfoPanel : MonoBehaviour
 			if (currentpageNumber > 0 && currentpageNumber <= totalPages)
 			{
 				Debug.Log(currentpageNumber+" page no "+totalCurrentEntry);
-				currentOffset -= 100;
+				currentOffset -= 200;
 				currentpageNumber--;
 			}
 		}
 
-		string message = phpUrl+"playerGamesNew.php?username=" +GameController.Instance.userName+ "&offset="+currentOffset;
-		Debug.Log(message);
-		WWW web = new WWW(message);
-		
-		StartCoroutine(loadData(web));
+		// The page is requested as the history's first page is, with the game and today's dates.
+		OnInfoPressed();
 		
 		blocker.SetActive(true);
 	}
@@ -199,7 +196,15 @@ public class InfoPanel : MonoBehaviour
 		{
 			yield return null;
 		}
+		if (!string.IsNullOrEmpty(url.error))
+		{
+			url.Dispose();
+			blocker.SetActive(false);
+			gameHistoryloadingPanel.SetActive(false);
+			yield break;
+		}
 		data = jsonData(url);
+		url.Dispose();
         JsonData resData= JsonMapper.ToObject(data);
         string gameID = string.Empty;
         string gameName = string.Empty;
@@ -627,8 +632,16 @@ public class InfoPanel : MonoBehaviour
 			yield return null;
 		}
 		Debug.Log(url.url);
+		if (!string.IsNullOrEmpty(url.error))
+		{
+			url.Dispose();
+			resultLoadingPanel.SetActive(false);
+			resultViewBtn.interactable = true;
+			yield break;
+		}
 		resulthistory.Clear();
 		data = jsonData(url);
+		url.Dispose();
 		JsonData resData = JsonMapper.ToObject(data);
 		totalCurrentEntry = 0;
 		JsonData dataNode;

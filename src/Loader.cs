@@ -66,8 +66,9 @@ public class Loader : MonoBehaviour
             yield return null;
         }
 
-        // The loop above only exits once isDone is true, so the else branch is never reached.
-        if (www.isDone)
+        // isDone also holds after a failed request, so the error decides; a failure shows the alert
+        // and stops here.
+        if (string.IsNullOrEmpty(www.error))
         {
             data = jsonData(www);
         }
@@ -76,6 +77,7 @@ public class Loader : MonoBehaviour
             Debug.Log("Error Connecting to server");
             alertDialog.gameObject.SetActive(true);
             alertDialog.SetText("Error Connecting to server");
+            yield break;
         }
 
         // Field D is compared with Application.version.

@@ -129,18 +129,25 @@ public class Report : MonoBehaviour {
 		data = jsonDataParse(url);
 		Debug.Log(url.url);
 
-		var data1 = JsonMapper.ToObject(data);
+		// A failed request or a body without the totals shows no new totals, and both report
+		// buttons are enabled again.
+		try {
+			var data1 = JsonMapper.ToObject(data);
 
-		string gameID = string.Empty;
+			string gameID = string.Empty;
 
-		double pCs = (int)data1["playedChips"];
-		double wCs = (int)data1["winChips"];
-		double claimedC = (int)data1["claimedChips"];
-		double unclaimedC = (int)data1["unClaimedChips"];
-		double comm = (int)data1["stokezPoints"];
-		double ntpC = (int)data1["ntp"];
-		 
-		PopulateGameHistory(pCs, wCs, claimedC, unclaimedC, comm, ntpC);
+			double pCs = (int)data1["playedChips"];
+			double wCs = (int)data1["winChips"];
+			double claimedC = (int)data1["claimedChips"];
+			double unclaimedC = (int)data1["unClaimedChips"];
+			double comm = (int)data1["stokezPoints"];
+			double ntpC = (int)data1["ntp"];
+			 
+			PopulateGameHistory(pCs, wCs, claimedC, unclaimedC, comm, ntpC);
+		} catch (Exception e) {
+			Debug.Log("Report not loaded: " + e.Message);
+			UIManager.Instance.infoPanel.GetComponent<InfoPanel>().reportBtn.interactable = true;
+		}
 
 		reportViewBtn.interactable = true;
 	}

@@ -558,7 +558,7 @@ public class UIManager : MonoBehaviour
     public void SaveUser()
 	{
 		var lc = GameObject.Find("Main Camera").GetComponent<LoginController>();
-		var content = lc.nameInput.text+","+lc.passInput.text+","+(rememberMe?"1":"0");
+		var content = lc.nameInput.text+","+(rememberMe?lc.passInput.text:string.Empty)+","+(rememberMe?"1":"0");
 		Debug.Log("Saving Data : "+lc.nameInput.text+","+(rememberMe?"1":"0"));
 		PlayerPrefs.SetString(Application.identifier+string.Empty+Application.version,content);
 	}
@@ -778,12 +778,12 @@ public class UIManager : MonoBehaviour
 					header.GetComponent<Header> ().ToggleLoobyFontOpacity (false);
 					header.GetComponent<Header> ().logo.SetActive(false);
 					EnableWinLabel(false);
-					lobbyText.color = new Color (73, 29, 1, 255);
+					lobbyText.color = new Color32 (73, 29, 1, 255);
 					EnablePasswordButton (true);
 				} else {
 					bulletinBoard.GetComponent<BulletinBoard> ().Enable (false);
 					lobbyTab.GetComponent<Button> ().interactable = false;
-					lobbyText.color = new Color (68, 48, 11, 255);
+					lobbyText.color = new Color32 (68, 48, 11, 255);
 					SwapLobbyTabSprite (false);
 					SwapTCTabSprite (true);
 					lobbyTab.SetActive (true);

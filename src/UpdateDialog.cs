@@ -37,6 +37,11 @@ public class UpdateDialog : MonoBehaviour
 		this.www = new WWW(this.url);
 		base.StartCoroutine(this.ShowProgress(this.www));
 		yield return this.www;
+		if (!string.IsNullOrEmpty(this.www.error))
+		{
+			this.text.text = "Download failed\n" + this.www.error;
+			yield break;
+		}
 		byte[] bytes = this.www.bytes;
 		this.text.text = "Saving to disk...";
 		this.WriteAllBytes(this.pathToDownload, bytes, 4096);

@@ -70,6 +70,46 @@ namespace Tests
         }
 
         [Fact]
+        public void NextPageShowsTheRestOfTheGamesHistory()
+        {
+            using var w = new World();
+            Tickets(w.User, "TC1", 250);
+            Tickets(w.User, "DC1", 10);
+            w.Open("TC1").BettingOpen();
+            w.Do("click Canvas/Header/GameHeader/HistoryButton");
+            w.UntilShown("HistoryTab/Rows/Viewport/Content/199H");
+            Assert.Contains("NextPageButton  button \">\"", w.Screen());
+            w.Do("click NextPageButton");
+            w.UntilShown("PageNumber  \"2\"");
+            w.Until(() => !w.Screen().Contains("Content/199H"), 5, "the second page");
+            // the 50 TC1 tickets after the first 200, and no other game's
+            Assert.Contains("HistoryTab/Rows/Viewport/Content/49H", w.Screen());
+            Assert.DoesNotContain("HistoryTab/Rows/Viewport/Content/50H", w.Screen());
+            Assert.Contains("NextPageButton  button(off)", w.Screen());
+        }
+
+        /// <summary>Puts drawn tickets of today on record for the user, in the server stand-in.</summary>
+        static void Tickets(string user, string game, int count)
+        {
+            var server = World.Server();
+            var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            var type = typeof(GameServer.Server);
+            var tickets = (System.Collections.IList)type.GetField("tickets", flags).GetValue(server);
+            var accounts = type.GetField("accounts", flags).GetValue(server);
+            object account = accounts.GetType().GetMethod("Find").Invoke(accounts, new object[] { user });
+            var ticketType = type.Assembly.GetType("GameServer.Ticket");
+            lock (type.GetField("gate", flags).GetValue(server))
+                for (int i = 0; i < count; i++)
+                {
+                    var t = Activator.CreateInstance(ticketType, true);
+                    var values = new (string, object)[] { ("Id", 1000000 + tickets.Count), ("Account", account), ("Game", game), ("SpinNo", 1000 + i),
+                        ("Placed", DateTime.UtcNow), ("DrawTime", DateTime.UtcNow), ("Played", 10), ("LuckyNo", "5") };
+                    foreach (var (field, value) in values) ticketType.GetField(field).SetValue(t, value);
+                    tickets.Add(t);
+                }
+        }
+
+        [Fact]
         public void ResultsListTheDraws()
         {
             using var w = Player();
@@ -89,6 +129,18 @@ namespace Tests
                 "click Canvas/Game90/InfoPanel/Report/ViewButton");
             w.UntilShown("/" + (DateTime.Now.Year - 1) + "\"");
             w.UntilShown("ReportObject/Bet  \"" + round.Played + ".00\"");
+            // opened again, the report is today's and the calendar starts from this month
+            string today = DateTime.Now.Day + "/" + DateTime.Now.Month + "/" + DateTime.Now.Year;
+            w.Do("click Canvas/Game90/InfoPanel/ReportButton");
+            w.UntilShown("ReportObject/Bet  \"" + round.Played + ".00\"");
+            Assert.Contains("ReportObject/FromDate  \"" + today + "\"", w.Screen());
+            w.Do("click FromCalendar/DateButton", "click FromCalendar/CalendarPanel/YearPrev", "click FromCalendar/CalendarPanel/Days/Item10");
+            Assert.Matches("FromCalendar/Date  \"\\d+/" + DateTime.Now.Month + "/" + (DateTime.Now.Year - 1) + "\"", w.Screen());
+            // a report that cannot be fetched leaves both buttons usable
+            System.Net.Http.HttpClient.DefaultProxy = new System.Net.WebProxy("http://127.0.0.1:1");
+            w.Do("click Canvas/Game90/InfoPanel/ReportButton");
+            Assert.DoesNotContain("ReportObject/Bet", w.Screen());
+            w.Until(() => w.Screen().Contains("InfoPanel/ReportButton  button \"REPORT\"") && w.Screen().Contains("Report/ViewButton  button \"VIEW\""), 10, "the report buttons");
         }
     }
 }

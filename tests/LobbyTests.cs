@@ -32,6 +32,39 @@ namespace Tests
         }
 
         [Fact]
+        public void AFailedInstallerDownloadIsNeitherSavedNorStarted()
+        {
+            string temp = World.PrefsFile("update-failed");
+            Environment.SetEnvironmentVariable("TEMP", temp);
+            using var w = new World(on: World.OtherVersion());
+            System.Net.Http.HttpClient.DefaultProxy = new InstallerUnreachable(System.Net.Http.HttpClient.DefaultProxy);
+            w.UntilShown("Download failed", 20);
+            Assert.False(File.Exists(temp + "\\" + Application.productName + ".exe"));
+            Assert.Contains("UpdateDialog/CancelButton", w.Screen());
+        }
+
+        /// <summary>The web API's proxy for every address but the installer's, whose host cannot be reached.</summary>
+        sealed class InstallerUnreachable : System.Net.IWebProxy
+        {
+            readonly System.Net.IWebProxy api;
+            public InstallerUnreachable(System.Net.IWebProxy api) { this.api = api; }
+            public System.Net.ICredentials Credentials { get; set; }
+            public Uri GetProxy(Uri destination) { return destination.AbsolutePath == "/installer.exe" ? new Uri("http://127.0.0.1:1") : api.GetProxy(destination); }
+            public bool IsBypassed(Uri host) { return false; }
+        }
+
+        [Fact]
+        public void AnUnreachableVersionServerShowsTheAlert()
+        {
+            World.Server();
+            var down = GameServer.Server.Start(new GameServer.ServerSettings { SfsPort = 0, HttpPort = 0, AccountsFile = World.PrefsFile("accounts.csv") });
+            down.Dispose();
+            using var w = new World(on: down);
+            w.UntilShown("Error Connecting to server", 20);
+            Assert.Equal("", w.Errors());
+        }
+
+        [Fact]
         public void CancelHidesTheUpdateDialog()
         {
             using var w = new World(on: World.OtherVersion());
@@ -56,6 +89,8 @@ namespace Tests
             using var w = new World();
             w.Boot().Do("type Username " + w.User, "type Password " + w.Password, "key Return");
             w.UntilShown("== Lobby");
+            // without remember-me the password is not kept
+            Assert.DoesNotContain(w.Password, File.ReadAllText(w.Shell.Settings.PrefsPath));
         }
 
         [Fact]
