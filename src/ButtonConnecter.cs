@@ -89,7 +89,7 @@ public class ButtonConnecter : MonoBehaviour, IPointerEnterHandler, IPointerExit
                 chipV.GetComponent<BetChip>().ShowUndo();
             }
         }
-        else
+        else if (UIManager.Instance)
         {
             // No chip exists when Start ran without UIManager.game, so one is built on first
             // hover.
@@ -325,6 +325,12 @@ public class ButtonConnecter : MonoBehaviour, IPointerEnterHandler, IPointerExit
                 betHistory.AddLast(value);
                 lastBet = chip;
             }
+            // No chip exists when Start ran without UIManager.game, so one is built before it is
+            // drawn.
+            if (!chipV)
+            {
+                updateChipV();
+            }
             // The chip sprite follows the chip currently picked in the selector, not the one the
             // stake was made with.
             for (int i = 0; i < UIManager.Instance.game.GetComponent<GameR>().selectedChip.Length; i++)
@@ -343,17 +349,8 @@ public class ButtonConnecter : MonoBehaviour, IPointerEnterHandler, IPointerExit
                     chipV.GetComponent<BetChip>().chipHighLightTxt.transform.parent.gameObject.SetActive(true);
                 }
             }
-            if (chipV)
-            {
-                // Otherwise the branch just builds the chip and the lines below touch chipV before
-                // it is shown or given text.
-                chipV.SetActive(true);
-                chipV.transform.GetChild(0).GetComponent<Text>().text = chip.ToString();
-            }
-            else
-            {
-                updateChipV();
-            }
+            chipV.SetActive(true);
+            chipV.transform.GetChild(0).GetComponent<Text>().text = chip.ToString();
             if (lastBet > 0)
                 chipV.GetComponent<BetChip>().EnableChipHighlightValue();
             chipV.GetComponent<BetChip>().chipHighLightTxt.text = chip.ToString();

@@ -92,7 +92,8 @@ public class ButtonJJ : MonoBehaviour, IPointerClickHandler
 						}
 						UIManager.Instance.UpdateTotalBalanceGroupJJ();
 					}
-					
+					// The entry is taken out with its bet, so the next undo reads the one before.
+					parentName.RemoveAt(groupBetCount);
 
 
 				}
@@ -113,10 +114,14 @@ public class ButtonJJ : MonoBehaviour, IPointerClickHandler
 	{
 		AudioManager.Instance.PlayMusic(AudioManager.Music.BUTTON_JJ);
 		UIManager.Instance.EnablePlayButton(UIManager.ButtonType.REPEAT, false);
+		int betCount = betHistory.Count;
 		GameController.Instance.SendBetRequest(gameObject.name, OnError);
-		// The group bookkeeping is pushed even though the bet request may still fail.
-		groupBetCount++;
-		parentName.Add("S");
+		// The group bookkeeping is pushed only when the bet was placed, as its history shows.
+		if (betHistory.Count > betCount)
+		{
+			groupBetCount++;
+			parentName.Add("S");
+		}
 	}
 
 	/// <summary>

@@ -195,7 +195,7 @@ public class GroupBtnScript : MonoBehaviour, IPointerEnterHandler, IPointerExitH
                         {
                             UISetup s = null;
 
-                            if (GameObject.Find(seatId).GetComponent<UISetup>())
+                            if (GameObject.Find(seatId) && GameObject.Find(seatId).GetComponent<UISetup>())
                             {
                                 s = GameObject.Find(seatId).GetComponent<UISetup>();
                             }
@@ -279,15 +279,17 @@ public class GroupBtnScript : MonoBehaviour, IPointerEnterHandler, IPointerExitH
     {
         Vector3 boxOffset = new Vector3(0.5f, 0.5f, 0f);
         GameObject gInfoRUI = UIManager.Instance.totalPlayInfoRUI;
+        GameObject boxUI = UIManager.Instance.insuffBalanceBox;
 
         if (section == (int)Constants.Section.POWER)
         {
             boxOffset = new Vector3(-0.5f, 0.5f, 0f);
             gInfoRUI = UIManager.Instance.totalPlayInfoUI;
+            boxUI = UIManager.Instance.insuffBalanceBoxR;
         }
 
-        // Only the left error box is checked, even for POWER buttons.
-        if (UIManager.Instance.insuffBalanceBox.activeSelf)
+        // The error box that this button's errors open is checked, the right one for POWER buttons.
+        if (boxUI.activeSelf)
         {
             gInfoRUI.SetActive(false);
             return;
@@ -331,7 +333,7 @@ public class GroupBtnScript : MonoBehaviour, IPointerEnterHandler, IPointerExitH
 
                     UISetup s = null;
 
-                    if (GameObject.Find(seatNo).GetComponent<UISetup>())
+                    if (GameObject.Find(seatNo) && GameObject.Find(seatNo).GetComponent<UISetup>())
                     {
                         s = GameObject.Find(seatNo).GetComponent<UISetup>();
                     }
@@ -508,7 +510,7 @@ public class GroupBtnScript : MonoBehaviour, IPointerEnterHandler, IPointerExitH
                     }
 
                     UISetup s = null;
-                    if (GameObject.Find(seatNo).GetComponent<UISetup>())
+                    if (GameObject.Find(seatNo) && GameObject.Find(seatNo).GetComponent<UISetup>())
                     {
                         s = GameObject.Find(seatNo).GetComponent<UISetup>();
                     }

@@ -118,8 +118,8 @@ public class GroupButtonJJ : MonoBehaviour,IPointerEnterHandler,IPointerExitHand
     void ClickBtn()
     {
         // Remembered before the request so the next valueUpdates can record the difference between
-        // the new total and this chip.
-        lastBet = gameController.curChip;
+        // the new total and the total before it.
+        lastBet = ChipValue;
         gameController.SendBetArrayRequest(2, row, tab, this.name, OnError);
     }
 
@@ -193,6 +193,9 @@ public class GroupButtonJJ : MonoBehaviour,IPointerEnterHandler,IPointerExitHand
                     {
                         childbtn = GameObject.Find(item).GetComponent<ButtonJJ>();
                         childbtn.groupBetCount--;
+                        // The seat's latest entry goes with the chip this undo takes from it.
+                        if (childbtn.groupBetCount >= 0)
+                            childbtn.parentName.RemoveAt(childbtn.groupBetCount);
                         UpdateTotalAmount();
 
                     }
@@ -219,6 +222,9 @@ public class GroupButtonJJ : MonoBehaviour,IPointerEnterHandler,IPointerExitHand
                     {
                         childbtn = GameObject.Find(item).GetComponent<ButtonJJ>();
                         childbtn.groupBetCount--;
+                        // The seat's latest entry goes with the chip this undo takes from it.
+                        if (childbtn.groupBetCount >= 0)
+                            childbtn.parentName.RemoveAt(childbtn.groupBetCount);
                         UpdateTotalAmount();
 
                     }

@@ -1,4 +1,8 @@
+using System.Diagnostics;
+using System.Reflection;
+using System.Threading;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using Xunit;
 
 namespace Tests
@@ -37,19 +41,28 @@ namespace Tests
         public void CloseGameAndExitInsideAGameGoBackToTheLobby()
         {
             using var w = Tc1();
-            w.BettingOpen(15).Do("click CloseGameButton");
+            w.BettingOpen(15);
+            int left = World.TimeLeft;
+            w.Do("click CloseGameButton");
             w.UntilShown("== Lobby");
             Assert.False(World.GC.gameActive);
             Assert.DoesNotContain("Canvas/Header/GameTab", w.Screen());
             // the closed game's board stays beneath the lobby, which takes its clicks
             w.Do("click Canvas/Game90/SingleBetContainer/5");
             Assert.Empty(World.GC.seatBetDict);
-            w.Do("click Canvas/Lobby/Games/TC1");
+            // the server's answer to the reopened game is read only after more seconds than the round had left
+            var requested = typeof(Aptitude.GameController).GetField("requesTime", BindingFlags.NonPublic | BindingFlags.Instance);
+            object before = requested.GetValue(World.GC);
+            Engine.Click(GameObject.Find("Canvas/Lobby/Games/TC1"), PointerEventData.InputButton.Left);
+            for (var clock = Stopwatch.StartNew(); requested.GetValue(World.GC).Equals(before) && clock.Elapsed.TotalSeconds < 20; Thread.Sleep(10))
+                w.Shell.Step();
+            Thread.Sleep((left + 3) * 1000);
             w.Until(() => World.GC.gameActive && !w.Screen().Contains("== Lobby"), 20, "the game again");
             // the game listens once, so the next bet is sent once
             var responses = (System.MulticastDelegate)typeof(Aptitude.SFSConnect).GetField("onExtensionResponse",
                 System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Aptitude.SFSConnect.Instance);
             Assert.Single(responses.GetInvocationList(), d => d.Target == World.GC);
+            w.UntilNextRound();
             w.Do("click ExitButton");
             w.UntilShown("== Lobby");
             Assert.False(Application.isQuitting);

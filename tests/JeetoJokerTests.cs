@@ -78,6 +78,8 @@ namespace Tests
             w.Do("click 00");
             Assert.Equal(10000, World.GC.seatBetDict["00"]);
             Assert.Contains(Constants.MAX_LIMIT_REACHED, w.Screen());
+            // the refused chip leaves no entry for a right click to take back
+            Assert.Equal(20, GameObject.Find("Canvas/GameJJ/BetButtonContainer/00").GetComponent<ButtonJJ>().parentName.Count);
             w.Do("click Chip1", "click AH");
             Assert.Equal(new[] { "00" }, World.GC.seatBetDict.Keys);
         }
@@ -89,6 +91,10 @@ namespace Tests
             w.BettingOpen().Do("click Chip5", "click AS", "click Chip10", "click AS", "rclick AS");
             Assert.Equal(new[] { 5, 5, 5 }, new[] { "01", "11", "21" }.Select(s => World.GC.seatBetDict[s]));
             w.Do("rclick AS");
+            Assert.Empty(World.GC.seatBetDict);
+            Assert.Equal(100000, World.GC.balance);
+            // a card's own undos between the group's chips leave the group taking back only what it staked
+            w.Do("click Chip5", "click 01", "click 01", "rclick 01", "click Chip10", "click AS", "rclick 01", "click Chip2", "click AS", "rclick AS", "rclick AS");
             Assert.Empty(World.GC.seatBetDict);
             Assert.Equal(100000, World.GC.balance);
         }

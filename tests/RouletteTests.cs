@@ -46,9 +46,11 @@ namespace Tests
             Assert.Equal(new[] { "Dozen1", "Red", "Split0-00" }, World.GC.groupBetDict.Keys.OrderBy(k => k));
             Assert.Empty(World.GC.seatBetDict);
             Assert.Equal(100000 - 30, World.GC.balance);
+            // a group's whole stake keeps within the limit of 5000
             w.Do("click Chip500");
             for (int i = 0; i < 10; i++) w.Do("click Red");
-            Assert.Equal(5010, World.GC.groupBetDict["Red"]);
+            Assert.Equal(4510, World.GC.groupBetDict["Red"]);
+            Assert.Contains("Canvas/GameR/Texts/MsgTxt  \"" + Constants.MAX_LIMIT_REACHED + "\"", w.Screen());
         }
 
         [Fact]

@@ -49,6 +49,13 @@ namespace Tests
             Assert.Equal(6000, World.GC.seatBetDict["00"]);
             Assert.Equal(500, World.GC.seatBetDict["33"]);
             Assert.Contains("Canvas/AlertDialog/Text  \"" + Constants.MAX_LIMIT_REACHED + "\"", w.Screen());
+            // nor when the card past the limit was staked after another
+            w.Do("click OkButton", "click ClearBtn", "click 33");
+            for (int i = 0; i < 6000 / 500; i++) w.Do("click 00");
+            w.Do("click DoubleBtn");
+            Assert.Equal(500, World.GC.seatBetDict["33"]);
+            Assert.Equal(6000, World.GC.seatBetDict["00"]);
+            Assert.Equal(100000 - 6500, World.GC.balance);
         }
 
         [Fact]

@@ -468,9 +468,10 @@ namespace Aptitude
                             // Example: sec = 40 and a 2 s round trip gives gameTime = 38.
                             responceTime = System.DateTime.Now;
                             System.TimeSpan astro = responceTime.Subtract(requesTime);
-                            // Only adjusted when positive, so a closed round stays at 0.
+                            // Only adjusted when positive, so a closed round stays at 0; a round
+                            // trip longer than the seconds left also stops at 0.
                             if (gameTime > 0)
-                                gameTime -= astro.Seconds;
+                                UpdateGameTimer(astro.Seconds);
                             nextSpin = dt.GetText("next_spin");
                             Debug.Log(nextSpin + " next spin");
                             UIManager.Instance.UpdateDrawTime(nextSpin);
@@ -2220,6 +2221,7 @@ namespace Aptitude
             catch (System.Exception e)
             {
                 onError(e);
+                return RandomBet.NONE;
             }
             // chipCount includes skipped seats, so FULL means every picked seat was affordable.
             if (chipCount <= balance + prevBet)
@@ -2793,7 +2795,8 @@ namespace Aptitude
                         {
                             case UIManager.GameType.GameJJ1:
                                 // Card tables throw on a stake above 10000, which aborts the whole
-                                // double. RT1 and the others only skip that seat.
+                                // double; ValidateDoubleBet already throws before any seat is
+                                // doubled. RT1 and the others only skip that seat.
                                 if (curBet > 10000)
                                     throw new MaxLimitReachedException();
                                 break;
@@ -2889,7 +2892,8 @@ namespace Aptitude
             {
                 case UIManager.GameType.GameJJ1:
                 case UIManager.GameType.Game16C:
-                    if (key == "AK" || key == "AQ" || key == "AJ" || key == "AH" || key == "AD" || key == "AC" || key == "AS")
+                case UIManager.GameType.Game52C:
+                    if (key == "AK" || key == "AQ" || key == "AJ" || key == "AH" || key == "AD" || key == "AC" || key == "AS" || key == "AA")
                         isGroup = true;
                     else
                         isGroup = false;
@@ -3337,10 +3341,14 @@ namespace Aptitude
                 throw new NotEnoughCoinsException();
             }
 
-            // The limit applies to the seat's cumulative stake, not the single chip.
+            // The limit applies to the seat's or the group's cumulative stake, not the single chip.
             if (seatBetDict.ContainsKey(seat))
             {
                 curBet += seatBetDict[seat];
+            }
+            else if (groupB && groupBetDict.ContainsKey(seat))
+            {
+                curBet += groupBetDict[seat];
             }
             switch (UIManager.Instance.gameType)
             {
@@ -3651,7 +3659,8 @@ namespace Aptitude
             }
         }
         /// <summary>
-        /// Throws when the balance cannot double even the first bet.
+        /// Throws when the balance cannot double even the first bet, or on a card table when a
+        /// stake that would be doubled passes 10000.
         /// </summary>
         public void ValidateDoubleBet()
         {
@@ -3676,6 +3685,18 @@ namespace Aptitude
             if (sendSeatList.Count <= 0)
             {
                 throw new NotEnoughCoinsException();
+            }
+            switch (UIManager.Instance.gameType)
+            {
+                case UIManager.GameType.GameJJ1:
+                case UIManager.GameType.Game16C:
+                case UIManager.GameType.Game52C:
+                    foreach (string seat in sendSeatList)
+                    {
+                        if ((seatBetDict.ContainsKey(seat) ? seatBetDict[seat] : groupBetDict[seat]) * 2 > 10000)
+                            throw new MaxLimitReachedException();
+                    }
+                    break;
             }
         }
         /// <summary>
