@@ -28,7 +28,7 @@ public class Ball : MonoBehaviour {
 		if (currentNodeID <= 24)
 			longPath = false;
 		
-		if (dir.sqrMagnitude > reachDis) {
+		if (dir.sqrMagnitude > reachDis * reachDis) {
 			dir = dir.normalized;
 			transform.Translate (dir * speed * Time.deltaTime, Space.World);
 			Quaternion toRot = Quaternion.LookRotation (dir);

@@ -372,6 +372,11 @@ public class Game : MonoBehaviour, GameCentre
   {
     if ( e is MaxLimitReachedException )
     {
+      UpdateStatusMsg(Constants.MAX_LIMIT_REACHED);
+    }
+    else if ( e is NotEnoughCoinsException )
+    {
+      UpdateStatusMsg(Constants.NOT_ENOUGH_POINTS);
     }
   }
 

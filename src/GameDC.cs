@@ -359,6 +359,14 @@ public class GameDC : MonoBehaviour, GameCentre {
 
 		public void OnError(Exception e)
 		{
+			if (e is NotEnoughCoinsException)
+			{
+				UpdateStatusMsg(Constants.NOT_ENOUGH_POINTS);
+			}
+			else if (e is MaxLimitReachedException)
+			{
+				UpdateStatusMsg(Constants.MAX_LIMIT_REACHED);
+			}
 		}
 
 		public void OnClearLeftRandom()

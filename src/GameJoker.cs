@@ -328,6 +328,11 @@ public class GameJoker : MonoBehaviour, GameCentre {
     
     public void OnError(Exception e)
 	{
+        if (e is NotEnoughCoinsException) {
+            UpdateStatusMsg(Constants.NOT_ENOUGH_POINTS);
+        } else if (e is MaxLimitReachedException) {
+            UpdateStatusMsg(Constants.MAX_LIMIT_REACHED);
+        }
     }
 
     

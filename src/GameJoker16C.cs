@@ -389,6 +389,7 @@ public class GameJoker16C : MonoBehaviour,GameCentre
 		seat.transform.GetChild(1).GetComponent<SpriteChangeJJ>().PlayAnimation();
 
 		totalBetWinChips = totalWin;
+		singleBetWinChips = s; doubleBetWinChips = d;
 
 		AudioManager.Instance.wheelSpinSound.Stop();
 

@@ -129,7 +129,7 @@ public class GameR : MonoBehaviour, GameCentre
             // writing over it.
             LeanTween.cancel(chip.transform.GetChild(0).gameObject);
             chip.transform.GetChild(0).gameObject.SetActive(false);
-            chip.transform.GetChild(0).rotation = new Quaternion(0, 0, 0, 0);
+            chip.transform.GetChild(0).rotation = Quaternion.identity;
             chip.transform.GetChild(1).gameObject.SetActive(false);
         }
         // The first chip in the selector is always the default stake.
@@ -312,6 +312,14 @@ public class GameR : MonoBehaviour, GameCentre
 
     void OnError(Exception e)
     {
+        if (e is NotEnoughCoinsException)
+        {
+            UpdateStatusMsg(Constants.NOT_ENOUGH_POINTS);
+        }
+        else if (e is MaxLimitReachedException)
+        {
+            UpdateStatusMsg(Constants.MAX_LIMIT_REACHED);
+        }
     }
 
     public int singleBetWinChips { get; set; }
@@ -443,7 +451,7 @@ public class GameR : MonoBehaviour, GameCentre
 
     void Update()
     {
-        if (Input.GetKey(KeyCode.Escape))
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             Quit();
         }

@@ -321,6 +321,11 @@ public class GameSpin : MonoBehaviour, GameCentre
     {
         if (e is MaxLimitReachedException)
         {
+            UpdateStatusMsg(Constants.MAX_LIMIT_REACHED);
+        }
+        else if (e is NotEnoughCoinsException)
+        {
+            UpdateStatusMsg(Constants.NOT_ENOUGH_POINTS);
         }
     }
 

@@ -18,8 +18,8 @@ public class Highlight : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        // The frame animator is read before StopHighlightAnim, which in Double Chance swaps it for
-        // the wheel's centre animator.
+        // The frame animator, which Reset hides; in Double Chance StopHighlightAnim drives the
+        // wheel's centre animator through a local of its own, so this one stays the frame's.
         animator = this.frame.GetComponent<Animator>();
         StopHighlightAnim();
     }
@@ -67,7 +67,7 @@ public class Highlight : MonoBehaviour
             case UIManager.GameType.DOUBLE_CHANCE:
                 // In Double Chance the stop resets the centre wheel animation instead of a frame
                 // child.
-                animator = UIManager.Instance.wheel.GetComponent<WheelDC>().centerWheel.GetComponent<Animator>();
+                Animator animator = UIManager.Instance.wheel.GetComponent<WheelDC>().centerWheel.GetComponent<Animator>();
 
                 animator.speed = 1f;
                 // The first run plays the "DoubleChance" state and later runs play

@@ -303,9 +303,7 @@ public class HoverButton:HandCursorButton, IPointerEnterHandler, IPointerExitHan
                         LeanTween.cancel(transform.parent.GetChild(i).GetChild(0).gameObject);
                         transform.parent.GetChild(i).GetChild(0).gameObject.SetActive(false);
 
-                        // Quaternion(0,0,0,0) is used as the reset rotation instead of
-                        // Quaternion.identity.
-                        transform.parent.GetChild(i).GetChild(0).rotation = new Quaternion(0f, 0f, 0f, 0f);
+                        transform.parent.GetChild(i).GetChild(0).rotation = Quaternion.identity;
                         transform.parent.GetChild(i).GetChild(1).gameObject.SetActive(false);
                     }
                 }

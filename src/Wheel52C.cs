@@ -41,6 +41,7 @@ public class Wheel52C : MonoBehaviour {
     public void CancelTweens(){
         LeanTween.cancel(UIManager.Instance.ResultJJ.GetChild(0).gameObject);
         LeanTween.cancel(UIManager.Instance.ResultJJ.GetChild(1).gameObject);
+        LeanTween.cancel(UIManager.Instance.ResultJJ.gameObject);
         UIManager.Instance.ResultJJ.GetComponent<CanvasGroup>().alpha=1;
 
         powerSpinImg.gameObject.SetActive (false);
@@ -73,6 +74,7 @@ public class Wheel52C : MonoBehaviour {
             LeanTween.cancel(powerSpinImg.GetComponent<RectTransform>());
             LeanTween.cancel(UIManager.Instance.ResultJJ.GetChild(0).gameObject);
             LeanTween.cancel(UIManager.Instance.ResultJJ.GetChild(1).gameObject);
+            LeanTween.cancel(UIManager.Instance.ResultJJ.gameObject);
             powerSpinImg.transform.localPosition =new Vector3 (-10,10,0);
             powerSpinImg.transform.localScale =new Vector3 (1,1,1);
             // Ping-pong between full size and zero with int.MaxValue loops keeps the badge pulsing
@@ -85,7 +87,7 @@ public class Wheel52C : MonoBehaviour {
                 UIManager.Instance.ResultJJ.localPosition = new Vector3 (-10,10);     
             }
             // Alpha starts at 0 so the looping fade pulses the result display in from invisible;
-            // CancelTweens restores alpha to 1.
+            // CancelTweens stops the fade and restores alpha to 1.
             UIManager.Instance.ResultJJ.GetComponent<CanvasGroup>().alpha=0;
             LeanTween.alphaCanvas(UIManager.Instance.ResultJJ.GetComponent<CanvasGroup>(), 1f, 1f).setLoopPingPong(int.MaxValue);
         }

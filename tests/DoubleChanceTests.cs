@@ -49,6 +49,11 @@ namespace Tests
             Assert.Empty(World.GC.seatBetDict);
             Assert.Contains("GameDC/MsgTxt  \"" + Constants.NOT_ENOUGH_POINTS + "\"", w.Screen());
             Assert.DoesNotContain("INSUFFICIENT BALANCE", w.Screen());
+            // A refused random bet shows it too (the message is cleared first, to see it set again).
+            GameObject.Find("Canvas/GameDC/MsgTxt").GetComponent<UnityEngine.UI.Text>().text = "";
+            w.Do("click LeftRandom/Random5");
+            Assert.Empty(World.GC.seatBetDict);
+            Assert.Contains("GameDC/MsgTxt  \"" + Constants.NOT_ENOUGH_POINTS + "\"", w.Screen());
         }
 
         [Fact]

@@ -71,6 +71,11 @@ namespace Tests
                 Assert.Equal(new[] { "00", "01", "02", "03" }, World.GC.seatBetDict.Keys.OrderBy(k => k));
                 Assert.Equal(1, World.GC.balance);
                 Assert.Contains(Constants.NOT_ENOUGH_POINTS, poor.Screen());
+                // A refused random bet shows the message too (cleared first, to see it set again).
+                GameObject.Find("Canvas/GameJJ/Texts/MsgTxt").GetComponent<Text>().text = "";
+                poor.Do("click Chip10", "click Random4");
+                Assert.Equal(4, World.GC.seatBetDict.Count);
+                Assert.Contains("Canvas/GameJJ/Texts/MsgTxt  \"" + Constants.NOT_ENOUGH_POINTS + "\"", poor.Screen());
             }
             using var w = Jj1();
             w.BettingOpen().Do("click Chip500");

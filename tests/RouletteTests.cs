@@ -40,6 +40,12 @@ namespace Tests
                 poor.BettingOpen().Do("click Chip10", "click Red");
                 Assert.Empty(World.GC.groupBetDict);
                 Assert.Contains("Canvas/GameR/Texts/MsgTxt  \"" + Constants.NOT_ENOUGH_POINTS + "\"", poor.Screen());
+                // Doubling a stake that takes the whole balance is refused with the message too (cleared first).
+                poor.Do("click Chip5", "click Red");
+                GameObject.Find("Canvas/GameR/Texts/MsgTxt").GetComponent<UnityEngine.UI.Text>().text = "";
+                poor.Do("click DoubleBtn");
+                Assert.Equal(5, World.GC.groupBetDict["Red"]);
+                Assert.Contains("Canvas/GameR/Texts/MsgTxt  \"" + Constants.NOT_ENOUGH_POINTS + "\"", poor.Screen());
             }
             using var w = Rt1();
             w.BettingOpen().Do("click Chip10", "click Red", "click Dozen1", "click Split0-00");

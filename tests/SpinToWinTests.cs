@@ -21,7 +21,7 @@ namespace Tests
             {
                 poor.BettingOpen().Do("click Chip2", "click OddsBtn");
                 Assert.Empty(World.GC.seatBetDict);
-                Assert.DoesNotContain(Constants.NOT_ENOUGH_POINTS, poor.Screen());     // refused silently
+                Assert.Contains("GameS2W/MsgTxt  \"" + Constants.NOT_ENOUGH_POINTS + "\"", poor.Screen());
                 poor.Do("click Chip1", "click EvensBtn");
                 Assert.Equal(new[] { "0", "2", "4", "6", "8" }, World.GC.seatBetDict.Keys.OrderBy(k => k));
                 Assert.Equal(0, World.GC.balance);

@@ -47,6 +47,11 @@ namespace Tests
                 Assert.Empty(World.GC.seatBetDict);
                 Assert.Contains("INSUFFICIENT BALANCE", poor.Screen());
                 Assert.Contains(Constants.NOT_ENOUGH_POINTS, poor.Screen());
+                // A refused random bet shows the message too (cleared first, to see it set again).
+                GameObject.Find("Canvas/Game90/MsgTxt").GetComponent<UnityEngine.UI.Text>().text = "";
+                poor.Do("click LeftRandom/Random5");
+                Assert.Empty(World.GC.seatBetDict);
+                Assert.Contains("Canvas/Game90/MsgTxt  \"" + Constants.NOT_ENOUGH_POINTS + "\"", poor.Screen());
             }
             using var w = Tc1();
             int limit = World.GC.tripleBetLimit;
