@@ -30,8 +30,8 @@ public class LoginController : MonoBehaviour
         Login login = UIManager.Instance.login.GetComponent<Login>();
         login.PlayLoaderAnim();
         SFSConnect.Instance.Login(nameInput.text, passInput.text, (success) => {
-            // SaveUser stores the name and password with the remember me flag; LoadUser fills
-            // the fields only when that flag is on.
+            // SaveUser stores the name with the remember me flag, and the password only when that
+            // flag is on; LoadUser fills the fields only when it is on.
             if (success)
             {
                 UIManager.Instance.SaveUser();
