@@ -226,7 +226,7 @@ public class CalendarController : MonoBehaviour
 
         DateTime now = DateTime.Now;
         _currentDate.text = now.Day + "/" + now.Month + "/" + now.Year;
-        dateM = now.Day + "/" + now.Month + "/" + now.Year;
+        dateM = _currentDate.text;
 
         DateTime date1 = new DateTime(1970, 1, 1);
         var x = (now - date1);

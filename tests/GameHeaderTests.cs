@@ -1,5 +1,4 @@
 using System.Diagnostics;
-using System.Reflection;
 using System.Threading;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -51,10 +50,9 @@ namespace Tests
             w.Do("click Canvas/Game90/SingleBetContainer/5");
             Assert.Empty(World.GC.seatBetDict);
             // the server's answer to the reopened game is read only after more seconds than the round had left
-            var requested = typeof(Aptitude.GameController).GetField("requesTime", BindingFlags.NonPublic | BindingFlags.Instance);
-            object before = requested.GetValue(World.GC);
+            var before = World.Private<System.DateTime>("requesTime");
             Engine.Click(GameObject.Find("Canvas/Lobby/Games/TC1"), PointerEventData.InputButton.Left);
-            for (var clock = Stopwatch.StartNew(); requested.GetValue(World.GC).Equals(before) && clock.Elapsed.TotalSeconds < 20; Thread.Sleep(10))
+            for (var clock = Stopwatch.StartNew(); World.Private<System.DateTime>("requesTime") == before && clock.Elapsed.TotalSeconds < 20; Thread.Sleep(10))
                 w.Shell.Step();
             Thread.Sleep((left + 3) * 1000);
             w.Until(() => World.GC.gameActive && !w.Screen().Contains("== Lobby"), 20, "the game again");

@@ -118,7 +118,8 @@ namespace Tests
 
         public static Aptitude.GameController GC { get { return Aptitude.GameController.Instance; } }
 
-        static T Private<T>(string field)
+        /// <summary>A private field of the game controller.</summary>
+        public static T Private<T>(string field)
         {
             return (T)typeof(Aptitude.GameController).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(GC);
         }
